@@ -35,4 +35,9 @@ internal struct _bstr_t
 			*(int*)target = 0;
 		}
 	}
+
+	[StructLayout(LayoutKind.Sequential, Size = 24), NativeCppClass]
+	internal struct Data_t
+	{
+	}
 }

@@ -186,16 +186,16 @@ namespace LanmeRia
 		}
 
 		/// <summary>
-		/// Reads the native struct directly: the result code is the first 4 bytes, and the next 4
-		/// bytes are a wide-string pointer that may be zero.
+		/// Reads the native struct directly: the result code, then a wide-string pointer that may
+		/// be null.
 		/// </summary>
 		internal static unsafe OperationResult op_Implicit(UNB_ERROR_INFO* errorInfo)
 		{
 			int hResult = *(int*)errorInfo;
-			uint message = *(uint*)((byte*)errorInfo + 4);
-			// A zero pointer means no detail text, so the result is built without details instead
+			ushort* message = errorInfo->wszDescription;
+			// A null pointer means no detail text, so the result is built without details instead
 			// of reading the string.
-			if (message != 0u)
+			if (message != null)
 			{
 				return new OperationResult(hResult, Convert.StringFromLPWSTR(message));
 			}
