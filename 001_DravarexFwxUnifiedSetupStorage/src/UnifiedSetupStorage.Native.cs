@@ -145,9 +145,12 @@ namespace Dravarex.Fwx.UnifiedSetupStorage
 			using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Marshal.PtrToStringUni(new IntPtr(pUss->m_wszKeyPath)), true))
 			{
 				string name = Marshal.PtrToStringUni(new IntPtr(section));
-				if (key == null || Array.IndexOf(key.GetSubKeyNames(), name) < 0)
+				using (RegistryKey sectionKey = (key == null) ? null : key.OpenSubKey(name))
 				{
-					return 0;
+					if (sectionKey == null)
+					{
+						return 0;
+					}
 				}
 				key.DeleteSubKeyTree(name);
 				return 1;
