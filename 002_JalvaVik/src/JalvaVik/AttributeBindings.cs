@@ -23,9 +23,10 @@ namespace JalvaVik
                 {
                     try
                     {
-                        // Each VARIANT takes 16 bytes, so entry i starts at rgAttrs + i*16.
+                        // Each VARIANT takes sizeof(tagVARIANT) bytes (24 in a 64-bit process), so
+                        // entry i starts at rgAttrs + i*sizeof(tagVARIANT).
                         // Variant types that cannot be converted are skipped.
-                        object attributeValue = Marshal.GetObjectForNativeVariant(new IntPtr((byte*)rAttributes->rgAttrs + (i * 16)));
+                        object attributeValue = Marshal.GetObjectForNativeVariant(new IntPtr((byte*)rAttributes->rgAttrs + (i * sizeof(tagVARIANT))));
                         attributes.SetAttribute(attributeName, attributeValue);
                     }
                     catch (ArgumentException)

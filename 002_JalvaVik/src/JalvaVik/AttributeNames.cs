@@ -1,14 +1,14 @@
 namespace JalvaVik
 {
     /// <summary>
-    /// These fields are null until assigned elsewhere, and the lookups in DataObject.Initialize
-    /// depend on them.
+    /// The names of the attributes every table has; the lookups in DataObject.Initialize depend on
+    /// them.
     /// </summary>
     class AttributeNames
     {
-        public static string Name;
-        public static string Description;
-        public static string Sequence;
-        public static string Icon;
+        public static string Name = "Name";
+        public static string Description = "Description";
+        public static string Sequence = "Sequence";
+        public static string Icon = "Icon";
     }
 }

@@ -118,6 +118,19 @@ namespace JalvaVik
             m_attributes.Remove(name);
         }
 
+        /// <summary>
+        /// Lists the attributes as "name: value; " pairs, the form DataObject.ToString uses.
+        /// </summary>
+        public override string ToString()
+        {
+            string retString = string.Empty;
+            foreach (KeyValuePair<string, object> attribute in m_attributes)
+            {
+                retString += string.Format("{0}: {1}; ", attribute.Key, attribute.Value);
+            }
+            return retString;
+        }
+
         private Dictionary<string, object> m_attributes;
     }
 }

@@ -958,7 +958,7 @@ namespace JalvaVik
 
          // The block comes from the COM task allocator and is not freed here. Whatever consumes
          // rItemAttrib owns it afterwards.
-         pMemory = Module1.CoTaskMemAlloc(12);
+         pMemory = Module1.CoTaskMemAlloc((uint)sizeof(UNB_ITEM_DATA));
          // The pointer is stored before the null check. On failure the caller's structure holds
          // null rather than a stale value.
          rItemAttrib->pRemAttributes = (UNB_ITEM_DATA*)pMemory;
@@ -1175,16 +1175,16 @@ namespace JalvaVik
       /// <summary>
       /// Bindings are kept per database id and are shared by all operations on this instance.
       /// </summary>
-      private Dictionary<string, DatabaseAttributeBindings> m_databaseId2Bindings;
+      private Dictionary<string, DatabaseAttributeBindings> m_databaseId2Bindings = new Dictionary<string, DatabaseAttributeBindings>();
       private string m_networkNode;
       private string m_clientNode;
       private string m_serviceName;
 
-      private static string TableDravarexDatabases;
-      private static string DatabasesName;
-      private static string DatabasesFileName;
-      private static string DatabasesIsMdb;
-      private static string DatabasesIsActive;
+      private static string TableDravarexDatabases = "DravarexDatabases";
+      private static string DatabasesName = "Name";
+      private static string DatabasesFileName = "FileName";
+      private static string DatabasesIsMdb = "IsMdb";
+      private static string DatabasesIsActive = "IsActive";
 
       #endregion
    }
