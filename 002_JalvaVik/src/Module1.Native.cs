@@ -204,7 +204,6 @@ internal partial class Module1
 
     internal unsafe static void aaw(CAlarmOleEditorsImpl* h) { throw new System.NotImplementedException(); }
     internal unsafe static void CUnbBrowserImpl_Destroy(CUnbBrowserImpl* h) { throw new System.NotImplementedException(); }
-    internal unsafe static CExpressionEditorImpl* aio(CExpressionEditorImpl* h, JalvaVik.ExpressionEditor owner) { throw new System.NotImplementedException(); }
     #endregion
 
     #region Service manager
@@ -525,6 +524,22 @@ internal partial class Module1
     {
         *(ushort**)pOperation->m_args[1] = null;
         return unchecked((int)0x80004001);
+    }
+
+    #endregion
+
+    #region Expression editor
+
+    /// <summary>
+    /// Constructs the native editor in the block at h, bound to its wrapper through an editor
+    /// handle so that the component can reach RaiseTagsButtonPressedEvent.
+    /// </summary>
+    internal unsafe static CExpressionEditorImpl* aio(CExpressionEditorImpl* h, JalvaVik.ExpressionEditor owner)
+    {
+        Module1.atz(&h->m_editor);
+        Module1.AllocateEditorHandle(&h->m_owner);
+        Module1.SetEditorHandleTarget(&h->m_owner, owner);
+        return h;
     }
 
     #endregion

@@ -371,11 +371,11 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int atu(CGalvinexExpressionEditor* p0, int p1, uint p2, ushort** p3);
 
-    [DllImport("GalvinexExpressionEditor.dll", EntryPoint = "atv", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "atv", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void atv(void* p0);
 
-    [DllImport("GalvinexExpressionEditor.dll", EntryPoint = "atw", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "atw", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void* atw(uint p0);
 
@@ -383,19 +383,19 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void atx(CGalvinexExpressionEditor* p0, ushort* p1);
 
-    [DllImport("GalvinexExpressionEditor.dll", EntryPoint = "aty", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "aty", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void aty(CGalvinexExpressionEditor* p0);
 
-    [DllImport("GalvinexExpressionEditor.dll", EntryPoint = "atz", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "atz", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern CGalvinexExpressionEditor* atz(CGalvinexExpressionEditor* p0);
 
-    [DllImport("GalvinexExpressionEditor.dll", EntryPoint = "aua", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "aua", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     public static extern uint aua();
 
-    [DllImport("GalvinexExpressionEditor.dll", EntryPoint = "aub", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "aub", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int aub(ushort* p0);
 

@@ -9,9 +9,4 @@ namespace JalvaVik
         private void Create(string nodeName) { throw new NotImplementedException(); }
         private bool ShowAlarmBrowser(IntPtr parentWnd, string node, bool areas, ref string value) { throw new NotImplementedException(); }
     }
-    public partial class ExpressionEditor
-    {
-        private void Destroy() { throw new NotImplementedException(); }
-        public ExpressionParseResult TestExpressionSyntax(string expression) { throw new NotImplementedException(); }
-    }
 }
