@@ -200,12 +200,6 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern void zm();
 
-    #region Filled by the jobs' issues
-
-    internal unsafe static void aaw(CAlarmOleEditorsImpl* h) { throw new System.NotImplementedException(); }
-    internal unsafe static void CUnbBrowserImpl_Destroy(CUnbBrowserImpl* h) { throw new System.NotImplementedException(); }
-    #endregion
-
     #region Service manager
 
     internal unsafe static int ServiceManagerImplStart(CDravarexServiceManagerImpl* h)
@@ -540,6 +534,28 @@ internal partial class Module1
         Module1.AllocateEditorHandle(&h->m_owner);
         Module1.SetEditorHandleTarget(&h->m_owner, owner);
         return h;
+    }
+
+    #endregion
+
+    #region Alarm browser and alarm editors
+
+    /// <summary>
+    /// Releases what the browser holds; the caller then frees the block itself.
+    /// </summary>
+    internal unsafe static void CUnbBrowserImpl_Destroy(CUnbBrowserImpl* h)
+    {
+        Module1.CoTaskMemFree(h->m_wszNodeName);
+        h->m_wszNodeName = null;
+    }
+
+    /// <summary>
+    /// Releases what the alarm editors hold; the caller then frees the block itself.
+    /// </summary>
+    internal unsafe static void aaw(CAlarmOleEditorsImpl* h)
+    {
+        Module1.CoTaskMemFree(h->m_wszNodeName);
+        h->m_wszNodeName = null;
     }
 
     #endregion

@@ -175,8 +175,10 @@ public struct tagVARIANT
 {
 }
 [StructLayout(LayoutKind.Explicit, Size = 16), NativeCppClass]
-internal struct CAlarmOleEditorsImpl
+internal unsafe struct CAlarmOleEditorsImpl
 {
+	[FieldOffset(0)]
+	internal ushort* m_wszNodeName;
 	[FieldOffset(8)]
 	internal int m_nLangId;
 	[FieldOffset(12)]
@@ -184,8 +186,10 @@ internal struct CAlarmOleEditorsImpl
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 24), NativeCppClass]
-internal struct CUnbBrowserImpl
+internal unsafe struct CUnbBrowserImpl
 {
+	[FieldOffset(0)]
+	internal ushort* m_wszNodeName;
 	[FieldOffset(16)]
 	internal int m_lcid;
 }
