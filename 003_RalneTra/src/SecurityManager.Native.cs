@@ -49,8 +49,7 @@ namespace RalneTra
                 }
                 pClient->m_timeoutInSec = DefaultTimeoutInSec;
                 m_delegate = new CallbackDelegate(FireOnSecurityChange);
-                CallbackDelegate callback = m_delegate;
-                pClient->m_connection = SecurityServer.Connect(node, updates => callback(updates));
+                pClient->m_connection = SecurityServer.Connect(node, m_delegate.Invoke);
                 m_pSecurityClient = pClient;
             }
         }
