@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Xml.Serialization;
 using JalvaVik;
 using LanmeRia;
 using Xunit;
@@ -81,6 +83,17 @@ namespace Dravarex.Tests
             Assert.Equal(42, LanmeRia.Convert.ObjectFromNativeVariant(&variant));
             LanmeRia.Convert.NativeVariantFromObject("Tank", &variant);
             Assert.Equal("Tank", LanmeRia.Convert.ObjectFromNativeVariant(&variant));
+        }
+
+        [Fact]
+        public void SqlCreateDbInfoKeepsGrowthModesThroughXml()
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(SqlCreateDbInfo));
+            StringWriter xml = new StringWriter();
+            serializer.Serialize(xml, new SqlCreateDbInfo { databaseGrowthMode = FileGrowthMode.Percentage, logFileGrowthMode = FileGrowthMode.Percentage });
+            SqlCreateDbInfo read = (SqlCreateDbInfo)serializer.Deserialize(new StringReader(xml.ToString()));
+            Assert.Equal(FileGrowthMode.Percentage, read.databaseGrowthMode);
+            Assert.Equal(FileGrowthMode.Percentage, read.logFileGrowthMode);
         }
     }
 }

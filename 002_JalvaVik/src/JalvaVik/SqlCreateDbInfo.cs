@@ -8,10 +8,10 @@ namespace JalvaVik {
         [XmlElement("databaseSize")]
         public int databaseSize;
         /// <summary>
-        /// XmlSerializer omits this element when it holds Percentage. On reading, a missing element
+        /// XmlSerializer omits this element when it holds Megabytes. On reading, a missing element
         /// leaves the field at 0, which is Megabytes.
         /// </summary>
-        [DefaultValue(FileGrowthMode.Percentage)]
+        [DefaultValue(FileGrowthMode.Megabytes)]
         [XmlElement("databaseGrowthMode")]
         public FileGrowthMode databaseGrowthMode;
         /// <summary>
@@ -24,7 +24,7 @@ namespace JalvaVik {
         /// <summary>
         /// Same omission rule as databaseGrowthMode; a missing element reads back as Megabytes.
         /// </summary>
-        [DefaultValue(FileGrowthMode.Percentage)]
+        [DefaultValue(FileGrowthMode.Megabytes)]
         [XmlElement("logFileGrowthMode")]
         public FileGrowthMode logFileGrowthMode;
         [XmlElement("logFileGrowth")]
