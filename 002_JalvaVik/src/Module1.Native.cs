@@ -528,9 +528,9 @@ internal partial class Module1
     /// Constructs the native editor in the block at h, bound to its wrapper through an editor
     /// handle so that the component can reach RaiseTagsButtonPressedEvent.
     /// </summary>
-    internal unsafe static CExpressionEditorImpl* aio(CExpressionEditorImpl* h, JalvaVik.ExpressionEditor owner)
+    internal unsafe static CExpressionEditorImpl* ConstructExpressionEditorImpl(CExpressionEditorImpl* h, JalvaVik.ExpressionEditor owner)
     {
-        Module1.atz(&h->m_editor);
+        Module1.ConstructExpressionEditor(&h->m_editor);
         Module1.AllocateEditorHandle(&h->m_owner);
         Module1.SetEditorHandleTarget(&h->m_owner, owner);
         return h;

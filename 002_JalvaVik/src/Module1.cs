@@ -371,33 +371,33 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int atu(CGalvinexExpressionEditor* p0, int p1, uint p2, ushort** p3);
 
-    [DllImport("GalvinexExpressionEditor", EntryPoint = "atv", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "FreeExpressionEditor", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void atv(void* p0);
+    public unsafe static extern void FreeExpressionEditor(void* p0);
 
-    [DllImport("GalvinexExpressionEditor", EntryPoint = "atw", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "AllocateExpressionEditor", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void* atw(uint p0);
+    public unsafe static extern void* AllocateExpressionEditor(uint p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void atx(CGalvinexExpressionEditor* p0, ushort* p1);
 
-    [DllImport("GalvinexExpressionEditor", EntryPoint = "aty", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "DestructExpressionEditor", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void aty(CGalvinexExpressionEditor* p0);
+    public unsafe static extern void DestructExpressionEditor(CGalvinexExpressionEditor* p0);
 
-    [DllImport("GalvinexExpressionEditor", EntryPoint = "atz", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "ConstructExpressionEditor", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern CGalvinexExpressionEditor* atz(CGalvinexExpressionEditor* p0);
+    public unsafe static extern CGalvinexExpressionEditor* ConstructExpressionEditor(CGalvinexExpressionEditor* p0);
 
-    [DllImport("GalvinexExpressionEditor", EntryPoint = "aua", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "GetExpressionEditorVersion", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern uint aua();
+    public static extern uint GetExpressionEditorVersion();
 
-    [DllImport("GalvinexExpressionEditor", EntryPoint = "aub", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("GalvinexExpressionEditor", EntryPoint = "TestExpressionSyntax", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern int aub(ushort* p0);
+    public unsafe static extern int TestExpressionSyntax(ushort* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]

@@ -35,30 +35,30 @@ typedef struct
     int32_t flags;
 } CGalvinexExpressionEditor;
 
-void *atw(uint32_t size)
+void *AllocateExpressionEditor(uint32_t size)
 {
     return malloc(size);
 }
 
-void atv(void *p)
+void FreeExpressionEditor(void *p)
 {
     free(p);
 }
 
-CGalvinexExpressionEditor *atz(CGalvinexExpressionEditor *editor)
+CGalvinexExpressionEditor *ConstructExpressionEditor(CGalvinexExpressionEditor *editor)
 {
     editor->lcid = 1033;
     editor->flags = 0;
     return editor;
 }
 
-void aty(CGalvinexExpressionEditor *editor)
+void DestructExpressionEditor(CGalvinexExpressionEditor *editor)
 {
     editor->lcid = 0;
     editor->flags = 0;
 }
 
-uint32_t aua(void)
+uint32_t GetExpressionEditorVersion(void)
 {
     return EDITOR_VERSION;
 }
@@ -151,7 +151,7 @@ static int parse_expression(const uint16_t **p)
 }
 
 /* Tests the syntax of a null-terminated UTF-16 expression. */
-int32_t aub(const uint16_t *expression)
+int32_t TestExpressionSyntax(const uint16_t *expression)
 {
     const uint16_t *p = expression;
     int result = parse_expression(&p);

@@ -16,7 +16,7 @@ namespace JalvaVik
 			ushort* wszExpression = LanmeRia.Convert.LPWSTRFromString(expression ?? string.Empty);
 			try
 			{
-				return new ExpressionParseResult(Module1.aub(wszExpression));
+				return new ExpressionParseResult(Module1.TestExpressionSyntax(wszExpression));
 			}
 			finally
 			{
@@ -38,9 +38,9 @@ namespace JalvaVik
 			if (pEditor != null)
 			{
 				m_pExpressionEditor = null;
-				Module1.aty(&pEditor->m_editor);
+				Module1.DestructExpressionEditor(&pEditor->m_editor);
 				Module1.FreeEditorHandle(&pEditor->m_owner);
-				Module1.atv(pEditor);
+				Module1.FreeExpressionEditor(pEditor);
 			}
 		}
 

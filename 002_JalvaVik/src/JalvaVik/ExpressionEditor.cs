@@ -86,7 +86,7 @@ namespace JalvaVik
 		{
 			get
 			{
-				return (int)Module1.aua();
+				return (int)Module1.GetExpressionEditorVersion();
 			}
 		}
 
@@ -115,25 +115,26 @@ namespace JalvaVik
 			m_expression = string.Empty;
 			m_lcid = 1033;
 			m_prependExpressionToken = true;
-			// Raw 12-byte block; aio then constructs the native editor in it, bound to this
-			// wrapper.
-			CExpressionEditorImpl* pAllocated = (CExpressionEditorImpl*)Module1.atw(12);
+			// Raw block; ConstructExpressionEditorImpl then constructs the native editor in it, bound
+			// to this wrapper.
+			CExpressionEditorImpl* pAllocated = (CExpressionEditorImpl*)Module1.AllocateExpressionEditor((uint)sizeof(CExpressionEditorImpl));
 			CExpressionEditorImpl* pEditor = null;
 			bool bConstructed = false;
 			try
 			{
 				if (pAllocated != null)
 				{
-					pEditor = Module1.aio(pAllocated, this);
+					pEditor = Module1.ConstructExpressionEditorImpl(pAllocated, this);
 				}
 				bConstructed = true;
 			}
 			finally
 			{
-				// aio threw, so the block is freed here and not leaked; the handle stays null.
+				// ConstructExpressionEditorImpl threw, so the block is freed here and not leaked; the
+				// handle stays null.
 				if (!bConstructed)
 				{
-					Module1.atv(pAllocated);
+					Module1.FreeExpressionEditor(pAllocated);
 				}
 			}
 			m_pExpressionEditor = pEditor;
