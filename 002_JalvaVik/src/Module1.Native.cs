@@ -99,15 +99,7 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void alf(CDravarexServiceManagerImpl* p0);
-
-    [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
-    [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int ajz(uint* p0);
-
-    [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
-    [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void afz(CBrowseConfigureInterface* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -132,10 +124,6 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void amn(uint p0, UNB_CONFIG_DATA** p1);
-
-    [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
-    [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void aqb(CUnbBrowserImpl* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -552,7 +540,7 @@ internal partial class Module1
     /// <summary>
     /// Releases what the alarm editors hold; the caller then frees the block itself.
     /// </summary>
-    internal unsafe static void aaw(CAlarmOleEditorsImpl* h)
+    internal unsafe static void CAlarmOleEditorsImpl_Destroy(CAlarmOleEditorsImpl* h)
     {
         Module1.CoTaskMemFree(h->m_wszNodeName);
         h->m_wszNodeName = null;

@@ -1132,7 +1132,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteAlarmEditors(CAlarmOleEditorsImpl* h, uint p)
     {
-        Module1.aaw(h);
+        Module1.CAlarmOleEditorsImpl_Destroy(h);
         if ((p & 1U) != 0U)
         {
             Module1.delete(h);
@@ -2277,7 +2277,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteBrowseConfigureInterface(CBrowseConfigureInterface* h, uint p)
     {
-        Module1.afz(h);
+        Module1.BrowseConfigureInterfaceDestruct(h);
         if ((p & 1U) != 0U)
         {
             Module1.delete(h);
@@ -2894,7 +2894,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteServiceManager(CDravarexServiceManagerImpl* h, uint p)
     {
-        Module1.alf(h);
+        Module1.ServiceManagerImplDestruct(h);
         if ((p & 1U) != 0U)
         {
             Module1.delete(h);
@@ -3707,7 +3707,7 @@ internal partial class Module1
 
     internal unsafe static void* DeleteUnbBrowser(CUnbBrowserImpl* h, uint p)
     {
-        Module1.aqb(h);
+        Module1.CUnbBrowserImpl_Destroy(h);
         if ((p & 1U) != 0U)
         {
             Module1.delete(h);

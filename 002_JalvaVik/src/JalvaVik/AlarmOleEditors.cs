@@ -106,7 +106,7 @@ namespace JalvaVik
 		{
 			if (m_pEditorImpl != null)
 			{
-				Module1.aaw(m_pEditorImpl);
+				Module1.CAlarmOleEditorsImpl_Destroy(m_pEditorImpl);
 				Module1.delete(m_pEditorImpl);
 			}
 			m_pEditorImpl = null;
