@@ -127,7 +127,7 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void agj(CBrowseConfigureInterface* p0);
+    public unsafe static extern void ServeOperations(CBrowseConfigureInterface* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -372,7 +372,7 @@ internal partial class Module1
     /// Browse: the tables of the position's database when its table name is empty, else the
     /// entries of that table, each with its values as VARIANTs.
     /// </summary>
-    internal unsafe static int agd(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
+    internal unsafe static int HandleBrowseOperation(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
     {
         UNB_POSITION* pPosition = (UNB_POSITION*)pOperation->m_args[0];
         uint* pdwCount = (uint*)pOperation->m_args[3];
@@ -415,7 +415,7 @@ internal partial class Module1
     /// Add: each item under its own key; an item added with an empty key gets its new key back in
     /// its properties.
     /// </summary>
-    internal unsafe static int age(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
+    internal unsafe static int HandleAddOperation(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
     {
         uint dwCount = (uint)pOperation->m_args[1];
         UNB_ITEM_IDENT* pItems = (UNB_ITEM_IDENT*)pOperation->m_args[2];
@@ -449,7 +449,7 @@ internal partial class Module1
     /// <summary>
     /// Remove: each item by its key.
     /// </summary>
-    internal unsafe static int agf(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
+    internal unsafe static int HandleRemoveOperation(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
     {
         uint dwCount = (uint)pOperation->m_args[1];
         UNB_ITEM_IDENT* pItems = (UNB_ITEM_IDENT*)pOperation->m_args[2];
@@ -475,7 +475,7 @@ internal partial class Module1
     /// <summary>
     /// Update: each item's attributes that are set; empty VARIANTs leave a value as it is.
     /// </summary>
-    internal unsafe static int agg(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
+    internal unsafe static int HandleUpdateOperation(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
     {
         uint dwCount = (uint)pOperation->m_args[1];
         UNB_ITEM_IDENT* pItems = (UNB_ITEM_IDENT*)pOperation->m_args[2];
@@ -502,7 +502,7 @@ internal partial class Module1
     /// <summary>
     /// Custom action: the service supports none.
     /// </summary>
-    internal unsafe static int agh(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
+    internal unsafe static int HandleCustomActionOperation(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
     {
         *(ushort**)pOperation->m_args[1] = null;
         return unchecked((int)0x80004001);

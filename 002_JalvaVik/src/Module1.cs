@@ -1951,7 +1951,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static uint OperationThreadProc(void* lpParam)
     {
-        Module1.agj((CBrowseConfigureInterface*)lpParam);
+        Module1.ServeOperations((CBrowseConfigureInterface*)lpParam);
         return 0U;
     }
 
@@ -1972,19 +1972,19 @@ internal partial class Module1
         switch (*(int*)((byte*)pOperation + 4) - 1)
         {
             case 0:
-                *result = Module1.agd(h, pOperation);
+                *result = Module1.HandleBrowseOperation(h, pOperation);
                 break;
             case 1:
-                *result = Module1.age(h, pOperation);
+                *result = Module1.HandleAddOperation(h, pOperation);
                 break;
             case 2:
-                *result = Module1.agf(h, pOperation);
+                *result = Module1.HandleRemoveOperation(h, pOperation);
                 break;
             case 3:
-                *result = Module1.agg(h, pOperation);
+                *result = Module1.HandleUpdateOperation(h, pOperation);
                 break;
             case 4:
-                *result = Module1.agh(h, pOperation);
+                *result = Module1.HandleCustomActionOperation(h, pOperation);
                 break;
         }
         uint completedEvent = (uint)(*(int*)((byte*)pOperation + 12));
