@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
-using b;
+using CrtImplementationDetails;
 using UnbServices;
 
 internal partial class Module1
@@ -162,7 +162,7 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void zu(m* p0, object p1);
+    public unsafe static extern void zu(RootHandle* p0, object p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]

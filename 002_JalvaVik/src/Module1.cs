@@ -11,7 +11,7 @@ using System.Security.Cryptography;
 using System.Security.Permissions;
 using System.Threading;
 using System.Xml.Serialization;
-using b;
+using CrtImplementationDetails;
 using JalvaVik;
 
 internal partial class Module1
@@ -41,7 +41,7 @@ internal partial class Module1
     internal static uint __exit_list_size_app_domain;
 
     [FixedAddressValueType]
-    internal static m gcRoot;
+    internal static RootHandle gcRoot;
 
     [FixedAddressValueType]
     internal static unsafe delegate*<void>* __onexitbegin_app_domain;
@@ -628,14 +628,14 @@ internal partial class Module1
 
     internal unsafe static void InitializeDefaultAppDomain(LanguageSupport* h)
     {
-        Module1.SetStringHandleTarget((i*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        Module1.SetStringHandleTarget((StringHandle*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         Module1.yf();
     }
 
     [DebuggerStepThrough]
     internal unsafe static void RegisterUnloadEvents(LanguageSupport* h)
     {
-        Module1.SetStringHandleTarget((i*)h, "The C++ module failed to load during registration for the unload events.\n");
+        Module1.SetStringHandleTarget((StringHandle*)h, "The C++ module failed to load during registration for the unload events.\n");
         EventHandler eventHandler = new EventHandler(Module1.DomainUnload);
         Module1.atk(eventHandler);
     }
@@ -723,7 +723,7 @@ internal partial class Module1
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
-            Module1.SetStringHandleTarget((i*)h, "The C++ module failed to load.\n");
+            Module1.SetStringHandleTarget((StringHandle*)h, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
@@ -743,7 +743,7 @@ internal partial class Module1
             }
             // The message text set before each stage identifies which stage failed when the
             // exception is reported.
-            Module1.ath(Module1.GetStringHandleTarget((i*)h), innerException);
+            Module1.ath(Module1.GetStringHandleTarget((StringHandle*)h), innerException);
         }
         catch
         {
@@ -751,19 +751,19 @@ internal partial class Module1
             {
                 Module1.Cleanup(h, null);
             }
-            Module1.ath(Module1.GetStringHandleTarget((i*)h), null);
+            Module1.ath(Module1.GetStringHandleTarget((StringHandle*)h), null);
         }
     }
 
     internal unsafe static LanguageSupport* CreateLanguageSupport(LanguageSupport* h)
     {
-        Module1.AllocateStringHandle((i*)h);
+        Module1.AllocateStringHandle((StringHandle*)h);
         return h;
     }
 
     internal unsafe static void DestroyLanguageSupport(LanguageSupport* h)
     {
-        Module1.FreeStringHandle((i*)h);
+        Module1.FreeStringHandle((StringHandle*)h);
     }
 
     /// <summary>
@@ -772,7 +772,7 @@ internal partial class Module1
     /// that release the handle leaks.
     /// </summary>
     [DebuggerStepThrough]
-    internal unsafe static i* AllocateStringHandle(i* h)
+    internal unsafe static StringHandle* AllocateStringHandle(StringHandle* h)
     {
         // The handle is truncated to 32 bits, so this layout assumes a 32-bit process.
         IntPtr value = (IntPtr)GCHandle.Alloc(null);
@@ -781,7 +781,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static void FreeStringHandle(i* h)
+    internal unsafe static void FreeStringHandle(StringHandle* h)
     {
         IntPtr value = new IntPtr(*(int*)h);
         GCHandle gchandle = (GCHandle)value;
@@ -790,7 +790,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static i* SetStringHandleTarget(i* h, string t)
+    internal unsafe static StringHandle* SetStringHandleTarget(StringHandle* h, string t)
     {
         IntPtr value = new IntPtr(*(int*)h);
         GCHandle gchandle = (GCHandle)value;
@@ -798,7 +798,7 @@ internal partial class Module1
         return h;
     }
 
-    internal unsafe static string GetStringHandleTarget(i* h)
+    internal unsafe static string GetStringHandleTarget(StringHandle* h)
     {
         IntPtr value = new IntPtr(*(int*)h);
         GCHandle gchandle = (GCHandle)value;
@@ -859,7 +859,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static void InitRoot(m* h, object value)
+    internal unsafe static void InitRoot(RootHandle* h, object value)
     {
         *(int*)h = 0;
         Module1.zu(h, value);
@@ -869,7 +869,7 @@ internal partial class Module1
     /// Returns null when the root is unset, so callers must check before unboxing.
     /// </summary>
     [DebuggerStepThrough]
-    internal unsafe static ValueType GetRootHandle(m* h)
+    internal unsafe static ValueType GetRootHandle(RootHandle* h)
     {
         uint handle = (uint)(*(int*)h);
         if (handle != 0U)
@@ -1179,7 +1179,7 @@ internal partial class Module1
         return (ushort*)(*(int*)h);
     }
 
-    internal unsafe static ao* InitEditFilterPtr(ao* h)
+    internal unsafe static IEditFilterPtr* InitEditFilterPtr(IEditFilterPtr* h)
     {
         *(int*)h = 0;
         return h;
@@ -1188,7 +1188,7 @@ internal partial class Module1
     /// <summary>
     /// Raises E_POINTER when the interface pointer is null, instead of returning null.
     /// </summary>
-    internal unsafe static ALARMOLELib.IEditFilter* GetEditFilter(ao* h)
+    internal unsafe static ALARMOLELib.IEditFilter* GetEditFilter(IEditFilterPtr* h)
     {
         if (*(int*)h == 0)
         {
@@ -1198,7 +1198,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsEditFilterNull(ao* h, int @null)
+    internal unsafe static bool IsEditFilterNull(IEditFilterPtr* h, int @null)
     {
         // Comparisons against a nonzero literal are rejected; only a null comparison is allowed.
         if (@null != 0)
@@ -1738,13 +1738,13 @@ internal partial class Module1
         return h;
     }
 
-    internal unsafe static bp* InitGuiBrowsePtr(bp* h)
+    internal unsafe static IGuiBrowsePtr* InitGuiBrowsePtr(IGuiBrowsePtr* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static DravarexUniversalBrowserGUILib.IGuiBrowse* GetGuiBrowse(bp* h)
+    internal unsafe static DravarexUniversalBrowserGUILib.IGuiBrowse* GetGuiBrowse(IGuiBrowsePtr* h)
     {
         if (*(int*)h == 0)
         {
@@ -1754,7 +1754,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsGuiBrowseNull(bp* h, int @null)
+    internal unsafe static bool IsGuiBrowseNull(IGuiBrowsePtr* h, int @null)
     {
         if (@null != 0)
         {
@@ -1764,7 +1764,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsGuiBrowseNotNull(bp* h, int @null)
+    internal unsafe static bool IsGuiBrowseNotNull(IGuiBrowsePtr* h, int @null)
     {
         if (@null != 0)
         {
@@ -1773,24 +1773,24 @@ internal partial class Module1
         return (byte)((((*(int*)h == 0) ? 1 : 0) == 0) ? 1 : 0) != 0;
     }
 
-    internal unsafe static bq* InitBrowsePtr(bq* h)
+    internal unsafe static IBrowsePtr* InitBrowsePtr(IBrowsePtr* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static DravarexBrowserLib.IBrowse* GetBrowse(bq* h)
+    internal unsafe static DravarexBrowserLib.IBrowse* GetBrowse(IBrowsePtr* h)
     {
         return (DravarexBrowserLib.IBrowse*)(*(int*)h);
     }
 
-    internal unsafe static bs* InitManagePtr(bs* h)
+    internal unsafe static IManagePtr* InitManagePtr(IManagePtr* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static DravarexBrowserLib.IManage* GetManage(bs* h)
+    internal unsafe static DravarexBrowserLib.IManage* GetManage(IManagePtr* h)
     {
         if (*(int*)h == 0)
         {
@@ -2167,7 +2167,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static dg* AllocateEditorHandle(dg* h)
+    internal unsafe static EditorHandle* AllocateEditorHandle(EditorHandle* h)
     {
         IntPtr value = (IntPtr)GCHandle.Alloc(null);
         *(int*)h = (int)value.ToPointer();
@@ -2175,7 +2175,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static void FreeEditorHandle(dg* h)
+    internal unsafe static void FreeEditorHandle(EditorHandle* h)
     {
         IntPtr value = new IntPtr(*(int*)h);
         GCHandle gchandle = (GCHandle)value;
@@ -2184,7 +2184,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal unsafe static dg* SetEditorHandleTarget(dg* h, ExpressionEditor t)
+    internal unsafe static EditorHandle* SetEditorHandleTarget(EditorHandle* h, ExpressionEditor t)
     {
         IntPtr value = new IntPtr(*(int*)h);
         GCHandle gchandle = (GCHandle)value;
@@ -2192,7 +2192,7 @@ internal partial class Module1
         return h;
     }
 
-    internal unsafe static ExpressionEditor GetEditorHandleTarget(dg* h)
+    internal unsafe static ExpressionEditor GetEditorHandleTarget(EditorHandle* h)
     {
         IntPtr value = new IntPtr(*(int*)h);
         GCHandle gchandle = (GCHandle)value;
@@ -2902,13 +2902,13 @@ internal partial class Module1
         return h;
     }
 
-    internal unsafe static eg* InitDataPointPtr(eg* h)
+    internal unsafe static IDataPointPtr* InitDataPointPtr(IDataPointPtr* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static IDataPoint* GetDataPoint(eg* h)
+    internal unsafe static IDataPoint* GetDataPoint(IDataPointPtr* h)
     {
         if (*(int*)h == 0)
         {
@@ -2918,7 +2918,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsDataPointNull(eg* h, int @null)
+    internal unsafe static bool IsDataPointNull(IDataPointPtr* h, int @null)
     {
         if (@null != 0)
         {
@@ -2927,13 +2927,13 @@ internal partial class Module1
         return (byte)((*(int*)h == 0) ? 1 : 0) != 0;
     }
 
-    internal unsafe static ei* InitClientPtr(ei* h)
+    internal unsafe static IClientPtr* InitClientPtr(IClientPtr* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static IClient* GetClient(ei* h)
+    internal unsafe static IClient* GetClient(IClientPtr* h)
     {
         if (*(int*)h == 0)
         {
@@ -3738,13 +3738,13 @@ internal partial class Module1
         return result;
     }
 
-    internal unsafe static kf* InitGuiBrowse3Ptr(kf* h)
+    internal unsafe static IGuiBrowse3Ptr* InitGuiBrowse3Ptr(IGuiBrowse3Ptr* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static DravarexUniversalBrowserGUILib.IGuiBrowse3* GetGuiBrowse3(kf* h)
+    internal unsafe static DravarexUniversalBrowserGUILib.IGuiBrowse3* GetGuiBrowse3(IGuiBrowse3Ptr* h)
     {
         if (*(int*)h == 0)
         {
@@ -3754,7 +3754,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsGuiBrowse3Null(kf* h, int @null)
+    internal unsafe static bool IsGuiBrowse3Null(IGuiBrowse3Ptr* h, int @null)
     {
         if (@null != 0)
         {
@@ -3763,13 +3763,13 @@ internal partial class Module1
         return (byte)((*(int*)h == 0) ? 1 : 0) != 0;
     }
 
-    internal unsafe static kg* InitWrapperPtr(kg* h)
+    internal unsafe static IWrapperPtr* InitWrapperPtr(IWrapperPtr* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static DravarexUniversalBrowserLib.IWrapper* GetWrapper(kg* h)
+    internal unsafe static DravarexUniversalBrowserLib.IWrapper* GetWrapper(IWrapperPtr* h)
     {
         if (*(int*)h == 0)
         {
@@ -3779,7 +3779,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsWrapperNull(kg* h, int @null)
+    internal unsafe static bool IsWrapperNull(IWrapperPtr* h, int @null)
     {
         if (@null != 0)
         {

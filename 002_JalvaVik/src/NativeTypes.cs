@@ -126,47 +126,47 @@ internal struct tagSAFEARRAYBOUND
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-internal struct ao
+internal struct IEditFilterPtr
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-internal struct bp
+internal struct IGuiBrowsePtr
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-internal struct bq
+internal struct IBrowsePtr
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-internal struct bs
+internal struct IManagePtr
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 4), NativeCppClass]
-internal struct dg
+internal struct EditorHandle
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-internal struct eg
+internal struct IDataPointPtr
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-internal struct ei
+internal struct IClientPtr
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-internal struct kf
+internal struct IGuiBrowse3Ptr
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-internal struct kg
+internal struct IWrapperPtr
 {
 }
 
@@ -203,7 +203,7 @@ internal struct CGalvinexExpressionEditor
 internal struct CExpressionEditorImpl
 {
 	internal CGalvinexExpressionEditor m_editor;
-	internal dg m_owner;
+	internal EditorHandle m_owner;
 }
 
 [StructLayout(LayoutKind.Sequential), NativeCppClass]
@@ -489,7 +489,7 @@ namespace std
 	}
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
 	[StructLayout(LayoutKind.Sequential, Size = 4), NativeCppClass]
 	internal struct LanguageSupport
@@ -502,12 +502,12 @@ namespace b
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4), NativeCppClass]
-	internal struct i
+	internal struct StringHandle
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4), NativeCppClass]
-	internal struct m
+	internal struct RootHandle
 	{
 	}
 
