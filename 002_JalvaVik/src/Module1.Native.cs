@@ -18,32 +18,32 @@ internal partial class Module1
     internal static __enative_startup_state __native_startup_state;
 
     [FixedAddressValueType]
-    internal static bool lc;
+    internal static bool initializedPerProcess;
 
     [FixedAddressValueType]
     internal static bool ld;
 
     [FixedAddressValueType]
-    internal static bool le;
+    internal static bool initializedNative;
 
     [FixedAddressValueType]
-    internal static int lf;
+    internal static int domainCount;
 
     [FixedAddressValueType]
-    internal static bool ln;
+    internal static bool ranNativeStartup;
 
     [FixedAddressValueType]
-    internal static uint lu;
+    internal static uint __exit_list_size;
 
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* lv;
+    internal static unsafe delegate*<void>* __onexitbegin_m;
 
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* lw;
+    internal static unsafe delegate*<void>* __onexitend_m;
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void aaf(uint p0);
+    public static extern void ReleaseBstrData(uint p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -132,37 +132,37 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    public static extern bool yb();
+    public static extern bool HasPerProcess();
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    public static extern bool yc();
+    public static extern bool HasNative();
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    public static extern bool zi();
+    public static extern bool IsModuleInitialized();
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void yf();
+    public static extern void InitializeDefaultAppDomainCore();
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void yw();
+    public static extern void UninitializeDefaultDomain();
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void zh();
+    public static extern void InitializeModule();
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void yt(LanguageSupport* p0);
+    public unsafe static extern void LoadModuleCore(LanguageSupport* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void zu(RootHandle* p0, object p1);
+    public unsafe static extern void SetRootHandleTarget(RootHandle* p0, object p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -186,7 +186,7 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void zm();
+    public static extern void OnAppDomainExit();
 
     #region Service manager
 

@@ -69,11 +69,11 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void ath(string p0, Exception p1);
+    public static extern void ThrowModuleLoadException(string p0, Exception p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void ath(string p0);
+    public static extern void ThrowModuleLoadException(string p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -81,11 +81,11 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void atj(Exception p0, Exception p1);
+    public static extern void ThrowNestedModuleLoadException(Exception p0, Exception p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void atk(EventHandler p0);
+    public static extern void RegisterModuleUninitializer(EventHandler p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -205,7 +205,7 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void atn(void* p0);
+    public unsafe static extern void DeleteArray(void* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -469,7 +469,7 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void* auc(uint p0);
+    public unsafe static extern void* NewArray(uint p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -582,7 +582,7 @@ internal partial class Module1
     {
         // Initialization is needed when a per-domain or per-process stage has not run yet, and the
         // native start-up state is still uninitialized.
-        return (Module1.yb() && !Module1.lc) || (Module1.yc() && !Module1.le && Module1.__native_startup_state == __enative_startup_state.__uninitialized);
+        return (Module1.HasPerProcess() && !Module1.initializedPerProcess) || (Module1.HasNative() && !Module1.initializedNative && Module1.__native_startup_state == __enative_startup_state.__uninitialized);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -629,7 +629,7 @@ internal partial class Module1
     internal unsafe static void InitializeDefaultAppDomain(LanguageSupport* h)
     {
         Module1.SetStringHandleTarget((StringHandle*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        Module1.yf();
+        Module1.InitializeDefaultAppDomainCore();
     }
 
     [DebuggerStepThrough]
@@ -637,7 +637,7 @@ internal partial class Module1
     {
         Module1.SetStringHandleTarget((StringHandle*)h, "The C++ module failed to load during registration for the unload events.\n");
         EventHandler eventHandler = new EventHandler(Module1.DomainUnload);
-        Module1.atk(eventHandler);
+        Module1.RegisterModuleUninitializer(eventHandler);
     }
 
     internal static void AppExitCallback()
@@ -652,14 +652,14 @@ internal partial class Module1
     internal unsafe static int ExitCallback(void* cookie)
     {
         Module1._exit_callback();
-        Module1.lc = false;
-        if (Module1.ln)
+        Module1.initializedPerProcess = false;
+        if (Module1.ranNativeStartup)
         {
             Module1._cexit();
             Module1.__native_startup_state = __enative_startup_state.__uninitialized;
-            Module1.ln = false;
+            Module1.ranNativeStartup = false;
         }
-        Module1.le = false;
+        Module1.initializedNative = false;
         return 0;
     }
 
@@ -673,11 +673,11 @@ internal partial class Module1
     {
         if (Module1.initialized != 0 && Interlocked.Exchange(ref Module1.uninitialized, 1) == 0)
         {
-            bool isLastDomain = Interlocked.Decrement(ref Module1.lf) == 0;
+            bool isLastDomain = Interlocked.Decrement(ref Module1.domainCount) == 0;
             Module1._app_exit_callback();
             if (isLastDomain)
             {
-                Module1.yw();
+                Module1.UninitializeDefaultDomain();
             }
         }
     }
@@ -692,20 +692,20 @@ internal partial class Module1
     {
         try
         {
-            bool isLastDomain = Interlocked.Decrement(ref Module1.lf) == 0;
+            bool isLastDomain = Interlocked.Decrement(ref Module1.domainCount) == 0;
             Module1.AppExitCallback();
             if (isLastDomain)
             {
-                Module1.yw();
+                Module1.UninitializeDefaultDomain();
             }
         }
         catch (Exception ex)
         {
-            Module1.atj(innerException, ex);
+            Module1.ThrowNestedModuleLoadException(innerException, ex);
         }
         catch
         {
-            Module1.atj(innerException, null);
+            Module1.ThrowNestedModuleLoadException(innerException, null);
         }
     }
 
@@ -730,10 +730,10 @@ internal partial class Module1
             }
             finally
             {
-                Interlocked.Increment(ref Module1.lf);
+                Interlocked.Increment(ref Module1.domainCount);
                 counted = true;
             }
-            Module1.yt(h);
+            Module1.LoadModuleCore(h);
         }
         catch (Exception innerException)
         {
@@ -743,7 +743,7 @@ internal partial class Module1
             }
             // The message text set before each stage identifies which stage failed when the
             // exception is reported.
-            Module1.ath(Module1.GetStringHandleTarget((StringHandle*)h), innerException);
+            Module1.ThrowModuleLoadException(Module1.GetStringHandleTarget((StringHandle*)h), innerException);
         }
         catch
         {
@@ -751,7 +751,7 @@ internal partial class Module1
             {
                 Module1.Cleanup(h, null);
             }
-            Module1.ath(Module1.GetStringHandleTarget((StringHandle*)h), null);
+            Module1.ThrowModuleLoadException(Module1.GetStringHandleTarget((StringHandle*)h), null);
         }
     }
 
@@ -807,18 +807,18 @@ internal partial class Module1
 
     internal unsafe static void RegisterAppDomainExit()
     {
-        Module1._atexit_m_appdomain((delegate*<void>)(&zm));
+        Module1._atexit_m_appdomain((delegate*<void>)(&OnAppDomainExit));
     }
 
     [DebuggerStepThrough]
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool EnsureInitialized()
     {
-        if (!Module1.zi())
+        if (!Module1.IsModuleInitialized())
         {
-            Module1.zh();
+            Module1.InitializeModule();
         }
-        return Module1.zi();
+        return Module1.IsModuleInitialized();
     }
 
     /// <summary>
@@ -834,9 +834,9 @@ internal partial class Module1
         if (Module1.EnsureInitialized() == flag)
         {
             IntPtr intPtr = Marshal.AllocHGlobal(128);
-            Module1.lv = (delegate*<void>*)Module1._encode_pointer(intPtr.ToPointer());
-            Module1.lw = Module1.lv;
-            Module1.lu = 32U;
+            Module1.__onexitbegin_m = (delegate*<void>*)Module1._encode_pointer(intPtr.ToPointer());
+            Module1.__onexitend_m = Module1.__onexitbegin_m;
+            Module1.__exit_list_size = 32U;
             result = 1;
         }
         return result;
@@ -862,7 +862,7 @@ internal partial class Module1
     internal unsafe static void InitRoot(RootHandle* h, object value)
     {
         *(int*)h = 0;
-        Module1.zu(h, value);
+        Module1.SetRootHandleTarget(h, value);
     }
 
     /// <summary>
@@ -1031,7 +1031,7 @@ internal partial class Module1
             uint narrowString = (uint)(*(int*)((byte*)h + 4));
             if (narrowString != 0U)
             {
-                Module1.atn((void*)narrowString);
+                Module1.DeleteArray((void*)narrowString);
             }
             Module1.delete(h);
         }
@@ -1058,7 +1058,7 @@ internal partial class Module1
         uint narrowString = (uint)(*(int*)((byte*)h + 4));
         if (narrowString != 0U)
         {
-            Module1.atn((void*)narrowString);
+            Module1.DeleteArray((void*)narrowString);
         }
     }
 
@@ -1072,7 +1072,7 @@ internal partial class Module1
         uint narrowString = (uint)(*(int*)((byte*)h + 4));
         if (narrowString != 0U)
         {
-            Module1.atn((void*)narrowString);
+            Module1.DeleteArray((void*)narrowString);
         }
     }
 
@@ -1098,7 +1098,7 @@ internal partial class Module1
         uint narrowString = (uint)(*(int*)((byte*)h + 4));
         if (narrowString != 0U)
         {
-            Module1.atn((void*)narrowString);
+            Module1.DeleteArray((void*)narrowString);
         }
         // Bit 0 of p means "also free the memory", as in a scalar deleting destructor. Without it,
         // only the strings are released.
@@ -2474,7 +2474,7 @@ internal partial class Module1
         }
         // The blob pointer is stored in *rpBlob before the null check, so on allocation failure
         // the caller still sees null there.
-        void* blob = Module1.auc(2052U);
+        void* blob = Module1.NewArray(2052U);
         *(int*)rpBlob = (int)blob;
         if (blob == null)
         {
@@ -2652,7 +2652,7 @@ internal partial class Module1
         }
         // The blob pointer is stored before the null check, so ReleaseRsaCrypt always sees either
         // null or a blob it can free.
-        void* blob = Module1.auc(*(uint*)h);
+        void* blob = Module1.NewArray(*(uint*)h);
         *(int*)((byte*)h + 4) = (int)blob;
         if (blob == null)
         {
@@ -2682,7 +2682,7 @@ internal partial class Module1
     internal unsafe static int ReleaseRsaCrypt(CDravarexRSACrypt* h)
     {
         int hr = 0;
-        Module1.atn((void*)(*(int*)((byte*)h + 4)));
+        Module1.DeleteArray((void*)(*(int*)((byte*)h + 4)));
         *(int*)((byte*)h + 4) = 0;
         *(int*)h = 0;
         uint key = (uint)(*(int*)((byte*)h + 12));
@@ -2738,7 +2738,7 @@ internal partial class Module1
                 return hr;
             }
         }
-        void* key = Module1.auc((uint)(*(int*)h));
+        void* key = Module1.NewArray((uint)(*(int*)h));
         *(int*)rpKey = (int)key;
         if (key == null)
         {

@@ -31,7 +31,7 @@ internal struct _bstr_t
 		uint data = (uint)(*(int*)target);
 		if (data != 0u)
 		{
-			Module1.aaf(data);
+			Module1.ReleaseBstrData(data);
 			*(int*)target = 0;
 		}
 	}
