@@ -47,55 +47,55 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void adt(int p0);
+    public static extern void AtlThrow(int p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern HINSTANCE__* adg(uint p0, int p1);
+    public unsafe static extern HINSTANCE__* AtlFindStringResourceInstance(uint p0, int p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void aff(ATL.am* p0, ushort* p1, int p2);
+    public unsafe static extern void AssignStringChars(ATL.CSimpleStringW* p0, ushort* p1, int p2);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void aci(ATL.am* p0, ushort* p1, int p2);
+    public unsafe static extern void SetStringChars(ATL.CSimpleStringW* p0, ushort* p1, int p2);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern int aku(ATL.dn* p0, HINSTANCE__* p1, uint p2);
+    public unsafe static extern int LoadAnsiStringFromInstance(ATL.CStringA* p0, HINSTANCE__* p1, uint p2);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void akq(ATL.dp* p0, int p1);
+    public unsafe static extern void ForkAnsi(ATL.CSimpleStringA* p0, int p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void aie(ATL.am* p0, ushort p1);
+    public unsafe static extern void AssignChar(ATL.CSimpleStringW* p0, ushort p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern ATL.ATLSTRINGRESOURCEIMAGE* adi(HINSTANCE__* p0, HRSRC__* p1, uint p2);
+    public unsafe static extern ATL.ATLSTRINGRESOURCEIMAGE* AtlGetStringResourceImage(HINSTANCE__* p0, HRSRC__* p1, uint p2);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void adc(ATL.am* p0, int p1);
+    public unsafe static extern void Fork(ATL.CSimpleStringW* p0, int p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern ATL.CStringData* acl(ATL.CStringData* p0);
+    public unsafe static extern ATL.CStringData* CloneStringData(ATL.CStringData* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern int ach(ATL.ak* p0, HINSTANCE__* p1, uint p2);
+    public unsafe static extern int LoadStringFromInstance(ATL.CStringW* p0, HINSTANCE__* p1, uint p2);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void alc(ATL.dp* p0, int p1);
+    public unsafe static extern void ReallocateAnsi(ATL.CSimpleStringA* p0, int p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void ade(ATL.am* p0, int p1);
+    public unsafe static extern void Reallocate(ATL.CSimpleStringW* p0, int p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -103,11 +103,11 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void abw(ATL.am* p0, ATL.am* p1);
+    public unsafe static extern void InitFromString(ATL.CSimpleStringW* p0, ATL.CSimpleStringW* p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void abu(ATL.am* p0, ushort* p1, int p2, ATL.IAtlStringMgr* p3);
+    public unsafe static extern void InitFromChars(ATL.CSimpleStringW* p0, ushort* p1, int p2, ATL.IAtlStringMgr* p3);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]

@@ -1141,16 +1141,16 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal unsafe static ATL.ak* ConstructString(ATL.ak* h, ATL.ak* strSrc)
+    internal unsafe static ATL.CStringW* ConstructString(ATL.CStringW* h, ATL.CStringW* strSrc)
     {
         // String data sits 16 bytes before the character pointer. The header fields used here are
         // the data length at 4, the allocated length at 8 and the reference count at 12.
-        ATL.CStringData* ptr = Module1.acl((ATL.CStringData*)(*(int*)strSrc - 16));
+        ATL.CStringData* ptr = Module1.CloneStringData((ATL.CStringData*)(*(int*)strSrc - 16));
         *(int*)h = (int)((byte*)ptr + 16);
         return h;
     }
 
-    internal unsafe static ATL.ak* InitString(ATL.ak* h, ushort* pszSrc)
+    internal unsafe static ATL.CStringW* InitString(ATL.CStringW* h, ushort* pszSrc)
     {
         int length;
         if (pszSrc == null)
@@ -1170,11 +1170,11 @@ internal partial class Module1
             }
             length = (int)(ptr - pszSrc);
         }
-        Module1.aci((ATL.am*)h, pszSrc, length);
+        Module1.SetStringChars((ATL.CSimpleStringW*)h, pszSrc, length);
         return h;
     }
 
-    internal unsafe static ushort* GetStringBuffer(ATL.am* h)
+    internal unsafe static ushort* GetStringBuffer(ATL.CSimpleStringW* h)
     {
         return (ushort*)(*(int*)h);
     }
@@ -1208,7 +1208,7 @@ internal partial class Module1
         return (byte)((*(int*)h == 0) ? 1 : 0) != 0;
     }
 
-    internal unsafe static ATL.al* InitByteSafeArray(ATL.al* h)
+    internal unsafe static ATL.CComSafeArrayByte* InitByteSafeArray(ATL.CComSafeArrayByte* h)
     {
         *(int*)h = 0;
         return h;
@@ -1218,7 +1218,7 @@ internal partial class Module1
     /// The handle is cleared only after both unlock and destroy succeed, so a failed destroy leaves
     /// it set for another try.
     /// </summary>
-    internal unsafe static void DisposeByteSafeArray(ATL.al* h)
+    internal unsafe static void DisposeByteSafeArray(ATL.CComSafeArrayByte* h)
     {
         uint array = (uint)(*(int*)h);
         if (array != 0U && Module1.SafeArrayUnlock((tagSAFEARRAY*)array) >= 0 && Module1.SafeArrayDestroy((tagSAFEARRAY*)(*(int*)h)) >= 0)
@@ -1231,7 +1231,7 @@ internal partial class Module1
     /// The array is unlocked before ownership passes to the caller, so it can be destroyed
     /// normally.
     /// </summary>
-    internal unsafe static tagSAFEARRAY* DetachByteSafeArray(ATL.al* h)
+    internal unsafe static tagSAFEARRAY* DetachByteSafeArray(ATL.CComSafeArrayByte* h)
     {
         Module1.SafeArrayUnlock((tagSAFEARRAY*)(*(int*)h));
         tagSAFEARRAY* result = (tagSAFEARRAY*)(*(int*)h);
@@ -1240,7 +1240,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool TryLoadStringResource(ATL.ak* h, void* pv)
+    internal unsafe static bool TryLoadStringResource(ATL.CStringW* h, void* pv)
     {
         bool result = false;
         // A pointer with only its low 16 bits set is treated as a resource ID rather than a
@@ -1248,10 +1248,10 @@ internal partial class Module1
         if (pv != null && ((long)pv & -65536L) == 0L)
         {
             uint id = (uint)((ushort)pv);
-            HINSTANCE__* hinstance = Module1.adg(id, 0);
+            HINSTANCE__* hinstance = Module1.AtlFindStringResourceInstance(id, 0);
             if (hinstance != null)
             {
-                Module1.ach(h, hinstance, id);
+                Module1.LoadStringFromInstance(h, hinstance, id);
             }
             result = true;
         }
@@ -1259,14 +1259,14 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal unsafe static ATL.am* ConstructSimpleString(ATL.am* h, ATL.am* strSrc)
+    internal unsafe static ATL.CSimpleStringW* ConstructSimpleString(ATL.CSimpleStringW* h, ATL.CSimpleStringW* strSrc)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)strSrc - 16);
-        *(int*)h = (int)((byte*)Module1.acl(ptr) + 16);
+        *(int*)h = (int)((byte*)Module1.CloneStringData(ptr) + 16);
         return h;
     }
 
-    internal unsafe static ATL.am* InitSimpleString(ATL.am* h, ushort* pszSrc)
+    internal unsafe static ATL.CSimpleStringW* InitSimpleString(ATL.CSimpleStringW* h, ushort* pszSrc)
     {
         int length;
         if (pszSrc == null)
@@ -1286,11 +1286,11 @@ internal partial class Module1
             }
             length = (int)(ptr - pszSrc);
         }
-        Module1.aci(h, pszSrc, length);
+        Module1.SetStringChars(h, pszSrc, length);
         return h;
     }
 
-    internal unsafe static ushort GetByteSafeArrayVarType(ATL.al* h)
+    internal unsafe static ushort GetByteSafeArrayVarType(ATL.CComSafeArrayByte* h)
     {
         return 17;
     }
@@ -1299,7 +1299,7 @@ internal partial class Module1
     /// Fails if the array already exists, and rejects a null bound or zero dimensions. The array is
     /// created locked and must be unlocked before SafeArrayDestroy can succeed.
     /// </summary>
-    internal unsafe static int CreateByteSafeArray(ATL.al* h, tagSAFEARRAYBOUND* pBound, uint uDims)
+    internal unsafe static int CreateByteSafeArray(ATL.CComSafeArrayByte* h, tagSAFEARRAYBOUND* pBound, uint uDims)
     {
         int result;
         if (*(int*)h != 0)
@@ -1328,7 +1328,7 @@ internal partial class Module1
         return result;
     }
 
-    internal unsafe static int DestroyByteSafeArray(ATL.al* h)
+    internal unsafe static int DestroyByteSafeArray(ATL.CComSafeArrayByte* h)
     {
         int result = 0;
         uint array = (uint)(*(int*)h);
@@ -1347,27 +1347,27 @@ internal partial class Module1
         return result;
     }
 
-    internal unsafe static int LockByteSafeArray(ATL.al* h)
+    internal unsafe static int LockByteSafeArray(ATL.CComSafeArrayByte* h)
     {
         return Module1.SafeArrayLock((tagSAFEARRAY*)(*(int*)h));
     }
 
-    internal unsafe static int UnlockByteSafeArray(ATL.al* h)
+    internal unsafe static int UnlockByteSafeArray(ATL.CComSafeArrayByte* h)
     {
         return Module1.SafeArrayUnlock((tagSAFEARRAY*)(*(int*)h));
     }
 
-    internal unsafe static int LoadStringResource(ATL.ak* h, uint nID)
+    internal unsafe static int LoadStringResource(ATL.CStringW* h, uint nID)
     {
-        HINSTANCE__* hinstance = Module1.adg(nID, 0);
+        HINSTANCE__* hinstance = Module1.AtlFindStringResourceInstance(nID, 0);
         if (hinstance == null)
         {
             return 0;
         }
-        return Module1.ach(h, hinstance, nID);
+        return Module1.LoadStringFromInstance(h, hinstance, nID);
     }
 
-    internal unsafe static void SetSimpleString(ATL.am* h, ushort* pszSrc)
+    internal unsafe static void SetSimpleString(ATL.CSimpleStringW* h, ushort* pszSrc)
     {
         int length;
         if (pszSrc == null)
@@ -1387,15 +1387,15 @@ internal partial class Module1
             }
             length = (int)(ptr - pszSrc);
         }
-        Module1.aci(h, pszSrc, length);
+        Module1.SetStringChars(h, pszSrc, length);
     }
 
-    internal unsafe static void AttachStringData(ATL.am* h, ATL.CStringData* pData)
+    internal unsafe static void AttachStringData(ATL.CSimpleStringW* h, ATL.CStringData* pData)
     {
         *(int*)h = (int)((byte*)pData + 16);
     }
 
-    internal unsafe static ATL.CStringData* GetStringData(ATL.am* h)
+    internal unsafe static ATL.CStringData* GetStringData(ATL.CSimpleStringW* h)
     {
         return (ATL.CStringData*)(*(int*)h - 16);
     }
@@ -1426,15 +1426,15 @@ internal partial class Module1
 
     internal static void ThrowMemoryException()
     {
-        Module1.adt(-2147024882);
+        Module1.AtlThrow(-2147024882);
     }
 
     internal unsafe static HINSTANCE__* FindStringResourceInstance(uint nID)
     {
-        return Module1.adg(nID, 0);
+        return Module1.AtlFindStringResourceInstance(nID, 0);
     }
 
-    internal unsafe static ushort* GetBuffer(ATL.am* h, int nMinBufferLength)
+    internal unsafe static ushort* GetBuffer(ATL.CSimpleStringW* h, int nMinBufferLength)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)h - 16);
         // The expression is negative if the string is shared (reference count above 1) or too
@@ -1446,7 +1446,7 @@ internal partial class Module1
         return (ushort*)(*(int*)h);
     }
 
-    internal unsafe static ushort* GetStringPointer(ATL.am* h)
+    internal unsafe static ushort* GetStringPointer(ATL.CSimpleStringW* h)
     {
         return (ushort*)(*(int*)h);
     }
@@ -1456,7 +1456,7 @@ internal partial class Module1
         Module1.memmove_s((void*)pchDest, nDestLen << 1, (void*)pchSrc, (uint)(nChars << 1));
     }
 
-    internal unsafe static ushort* PrepareWrite(ATL.am* h, int nLength)
+    internal unsafe static ushort* PrepareWrite(ATL.CSimpleStringW* h, int nLength)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)h - 16);
         if ((1 - *(int*)((byte*)ptr + 12) | *(int*)((byte*)ptr + 8) - nLength) < 0)
@@ -1473,7 +1473,7 @@ internal partial class Module1
     /// becomes 3024. A length below the current data length is raised to it, so existing characters
     /// are never cut off.
     /// </summary>
-    internal unsafe static void ReallocateForWrite(ATL.am* h, int nLength)
+    internal unsafe static void ReallocateForWrite(ATL.CSimpleStringW* h, int nLength)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)h - 16);
         int dataLength = *(int*)((byte*)ptr + 4);
@@ -1483,7 +1483,7 @@ internal partial class Module1
         }
         if (*(int*)((byte*)ptr + 12) > 1)
         {
-            Module1.adc(h, nLength);
+            Module1.Fork(h, nLength);
             return;
         }
         int allocLength = *(int*)((byte*)ptr + 8);
@@ -1504,7 +1504,7 @@ internal partial class Module1
         {
             newLength = nLength;
         }
-        Module1.ade(h, newLength);
+        Module1.Reallocate(h, newLength);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1522,7 +1522,7 @@ internal partial class Module1
         {
             return null;
         }
-        return Module1.adi(hInstance, ptr, id);
+        return Module1.AtlGetStringResourceImage(hInstance, ptr, id);
     }
 
     /// <summary>
@@ -1552,13 +1552,13 @@ internal partial class Module1
         }
         if (error == 12)
         {
-            Module1.adt(-2147024882);
+            Module1.AtlThrow(-2147024882);
         }
         if (error == 12 || error == 22 || error == 34)
         {
-            Module1.adt(-2147024809);
+            Module1.AtlThrow(-2147024809);
         }
-        Module1.adt(-2147467259);
+        Module1.AtlThrow(-2147467259);
     }
 
     internal unsafe static int GetStringLength(ushort* pszSrc)
@@ -1584,28 +1584,28 @@ internal partial class Module1
         }
         if (error == 12)
         {
-            Module1.adt(-2147024882);
+            Module1.AtlThrow(-2147024882);
         }
         if (error == 12 || error == 22 || error == 34)
         {
-            Module1.adt(-2147024809);
+            Module1.AtlThrow(-2147024809);
         }
-        Module1.adt(-2147467259);
+        Module1.AtlThrow(-2147467259);
     }
 
     internal static int CheckErrno(int nError)
     {
         if (nError == 12)
         {
-            Module1.adt(-2147024882);
+            Module1.AtlThrow(-2147024882);
         }
         if (nError == 12 || nError == 22 || nError == 34)
         {
-            Module1.adt(-2147024809);
+            Module1.AtlThrow(-2147024809);
         }
         else if (nError != 0 && nError != 80)
         {
-            Module1.adt(-2147467259);
+            Module1.AtlThrow(-2147467259);
             return 0;
         }
         return nError;
@@ -1628,7 +1628,7 @@ internal partial class Module1
         {
             return null;
         }
-        return Module1.adi(hInstance, ptr, id);
+        return Module1.AtlGetStringResourceImage(hInstance, ptr, id);
     }
 
     internal unsafe static void AddRefStringData(ATL.CStringData* h)
@@ -1714,7 +1714,7 @@ internal partial class Module1
         Module1.VariantClear((tagVARIANT*)h);
     }
 
-    internal unsafe static ATL.ak* AssignToString(ATL.ak* h, ushort* pszSrc)
+    internal unsafe static ATL.CStringW* AssignToString(ATL.CStringW* h, ushort* pszSrc)
     {
         int length;
         if (pszSrc == null)
@@ -1734,7 +1734,7 @@ internal partial class Module1
             }
             length = (int)(ptr - pszSrc);
         }
-        Module1.aff((ATL.am*)h, pszSrc, length);
+        Module1.AssignStringChars((ATL.CSimpleStringW*)h, pszSrc, length);
         return h;
     }
 
@@ -1799,7 +1799,7 @@ internal partial class Module1
         return (DravarexBrowserLib.IManage*)(*(int*)h);
     }
 
-    internal unsafe static ATL.am* AssignSimpleString(ATL.am* h, ushort* pszSrc)
+    internal unsafe static ATL.CSimpleStringW* AssignSimpleString(ATL.CSimpleStringW* h, ushort* pszSrc)
     {
         int length;
         if (pszSrc == null)
@@ -1819,11 +1819,11 @@ internal partial class Module1
             }
             length = (int)(ptr - pszSrc);
         }
-        Module1.aff(h, pszSrc, length);
+        Module1.AssignStringChars(h, pszSrc, length);
         return h;
     }
 
-    internal unsafe static void AssignChars(ATL.am* h, ushort* pszSrc)
+    internal unsafe static void AssignChars(ATL.CSimpleStringW* h, ushort* pszSrc)
     {
         int length;
         if (pszSrc == null)
@@ -1843,7 +1843,7 @@ internal partial class Module1
             }
             length = (int)(ptr - pszSrc);
         }
-        Module1.aff(h, pszSrc, length);
+        Module1.AssignStringChars(h, pszSrc, length);
     }
 
     internal unsafe static ushort* AllocBstrFromChars(ushort* pchData, int nDataLength)
@@ -1867,15 +1867,15 @@ internal partial class Module1
             int error = Module1.memcpy_s((void*)pDest, 16U, (void*)h, 16U);
             if (error == 12)
             {
-                Module1.adt(-2147024882);
+                Module1.AtlThrow(-2147024882);
             }
             if (error == 12 || error == 22 || error == 34)
             {
-                Module1.adt(-2147024809);
+                Module1.AtlThrow(-2147024809);
             }
             else if (error != 0 && error != 80)
             {
-                Module1.adt(-2147467259);
+                Module1.AtlThrow(-2147467259);
                 return hr;
             }
             *(short*)h = 0;
@@ -1893,13 +1893,13 @@ internal partial class Module1
         }
         if (error == 12)
         {
-            Module1.adt(-2147024882);
+            Module1.AtlThrow(-2147024882);
         }
         if (error == 12 || error == 22 || error == 34)
         {
-            Module1.adt(-2147024809);
+            Module1.AtlThrow(-2147024809);
         }
-        Module1.adt(-2147467259);
+        Module1.AtlThrow(-2147467259);
     }
 
     internal unsafe static int ChangeComVariantType(ATL.CComVariant* h, ushort vtNew, tagVARIANT* pSrc)
@@ -1924,7 +1924,7 @@ internal partial class Module1
         {
             *(short*)h = 10;
             *(int*)((byte*)h + 8) = hr;
-            Module1.adt(hr);
+            Module1.AtlThrow(hr);
         }
         return h;
     }
@@ -1936,7 +1936,7 @@ internal partial class Module1
         {
             *(short*)h = 10;
             *(int*)((byte*)h + 8) = hr;
-            Module1.adt(hr);
+            Module1.AtlThrow(hr);
         }
     }
 
@@ -1994,12 +1994,12 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static ushort* GetBuffer(ATL.am* h)
+    internal unsafe static ushort* GetBuffer(ATL.CSimpleStringW* h)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)h - 16);
         if ((byte)((*(int*)((byte*)ptr + 12) > 1) ? 1 : 0) != 0)
         {
-            Module1.adc(h, *(int*)((byte*)ptr + 4));
+            Module1.Fork(h, *(int*)((byte*)ptr + 4));
         }
         return (ushort*)(*(int*)h);
     }
@@ -2010,24 +2010,24 @@ internal partial class Module1
         return h;
     }
 
-    internal unsafe static IBrowse** GetBrowseAddress(ATL.cw* h)
+    internal unsafe static IBrowse** GetBrowseAddress(ATL.CComPtrIBrowse* h)
     {
         return (IBrowse**)h;
     }
 
-    internal unsafe static ATL.cx* GetBrowseMember(ATL.cw* h)
+    internal unsafe static ATL.NoAddRefReleaseIBrowse* GetBrowseMember(ATL.CComPtrIBrowse* h)
     {
-        return (ATL.cx*)(*(int*)h);
+        return (ATL.NoAddRefReleaseIBrowse*)(*(int*)h);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsBrowseNotEqual(ATL.cw* h, IBrowse* pT)
+    internal unsafe static bool IsBrowseNotEqual(ATL.CComPtrIBrowse* h, IBrowse* pT)
     {
         return (byte)((((*(int*)h == (int)pT) ? 1 : 0) == 0) ? 1 : 0) != 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsBrowseEqual(ATL.cw* h, IBrowse* pT)
+    internal unsafe static bool IsBrowseEqual(ATL.CComPtrIBrowse* h, IBrowse* pT)
     {
         return (byte)((*(int*)h == (int)pT) ? 1 : 0) != 0;
     }
@@ -2038,18 +2038,18 @@ internal partial class Module1
         return h;
     }
 
-    internal unsafe static IConfigure** GetConfigureAddress(ATL.cy* h)
+    internal unsafe static IConfigure** GetConfigureAddress(ATL.CComPtrIConfigure* h)
     {
         return (IConfigure**)h;
     }
 
-    internal unsafe static ATL.cz* GetConfigureMember(ATL.cy* h)
+    internal unsafe static ATL.NoAddRefReleaseIConfigure* GetConfigureMember(ATL.CComPtrIConfigure* h)
     {
-        return (ATL.cz*)(*(int*)h);
+        return (ATL.NoAddRefReleaseIConfigure*)(*(int*)h);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsConfigureEqual(ATL.cy* h, IConfigure* pT)
+    internal unsafe static bool IsConfigureEqual(ATL.CComPtrIConfigure* h, IConfigure* pT)
     {
         return (byte)((*(int*)h == (int)pT) ? 1 : 0) != 0;
     }
@@ -2065,30 +2065,30 @@ internal partial class Module1
         return (ATL.db*)(*(int*)h);
     }
 
-    internal unsafe static ATL.cw* InitBrowseComPtr(ATL.cw* h)
+    internal unsafe static ATL.CComPtrIBrowse* InitBrowseComPtr(ATL.CComPtrIBrowse* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static IBrowse* GetBrowseInterface(ATL.cw* h)
+    internal unsafe static IBrowse* GetBrowseInterface(ATL.CComPtrIBrowse* h)
     {
         return (IBrowse*)(*(int*)h);
     }
 
-    internal unsafe static ATL.cy* InitConfigureComPtr(ATL.cy* h)
+    internal unsafe static ATL.CComPtrIConfigure* InitConfigureComPtr(ATL.CComPtrIConfigure* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static IConfigure* GetConfigureInterface(ATL.cy* h)
+    internal unsafe static IConfigure* GetConfigureInterface(ATL.CComPtrIConfigure* h)
     {
         return (IConfigure*)(*(int*)h);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsConfigureNotEqual(ATL.cy* h, IConfigure* pT)
+    internal unsafe static bool IsConfigureNotEqual(ATL.CComPtrIConfigure* h, IConfigure* pT)
     {
         return (byte)((((*(int*)h == (int)pT) ? 1 : 0) == 0) ? 1 : 0) != 0;
     }
@@ -2099,27 +2099,27 @@ internal partial class Module1
         return h;
     }
 
-    internal unsafe static ATL.ak* InitString(ATL.ak* h, ATL.ak* strSrc)
+    internal unsafe static ATL.CStringW* InitString(ATL.CStringW* h, ATL.CStringW* strSrc)
     {
-        Module1.abw((ATL.am*)h, (ATL.am*)strSrc);
+        Module1.InitFromString((ATL.CSimpleStringW*)h, (ATL.CSimpleStringW*)strSrc);
         return h;
     }
 
-    internal unsafe static ATL.ak* AssignToString(ATL.ak* h, ushort ch)
+    internal unsafe static ATL.CStringW* AssignToString(ATL.CStringW* h, ushort ch)
     {
-        Module1.aie((ATL.am*)h, ch);
+        Module1.AssignChar((ATL.CSimpleStringW*)h, ch);
         return h;
     }
 
-    internal unsafe static ATL.ak* ConstructString(ATL.ak* h, ushort* pch, int nLength, ATL.IAtlStringMgr* pStringMgr)
+    internal unsafe static ATL.CStringW* ConstructString(ATL.CStringW* h, ushort* pch, int nLength, ATL.IAtlStringMgr* pStringMgr)
     {
-        Module1.abu((ATL.am*)h, pch, nLength, pStringMgr);
+        Module1.InitFromChars((ATL.CSimpleStringW*)h, pch, nLength, pStringMgr);
         return h;
     }
 
-    internal unsafe static ATL.am* AssignSimpleString(ATL.am* h, ushort ch)
+    internal unsafe static ATL.CSimpleStringW* AssignSimpleString(ATL.CSimpleStringW* h, ushort ch)
     {
-        Module1.aie(h, ch);
+        Module1.AssignChar(h, ch);
         return h;
     }
 
@@ -2136,7 +2136,7 @@ internal partial class Module1
         }
         else
         {
-            Module1.adt(-2147024809);
+            Module1.AtlThrow(-2147024809);
         }
         return result;
     }
@@ -2298,7 +2298,7 @@ internal partial class Module1
         long length = (long)nSrcLen * 4L;
         if (length > 2147483647L)
         {
-            Module1.adt(-2147467259);
+            Module1.AtlThrow(-2147467259);
         }
         int result = (int)(length / 3L);
         if ((dwFlags & 1U) == 0U)
@@ -2753,39 +2753,39 @@ internal partial class Module1
         return 0;
     }
 
-    internal unsafe static sbyte* GetAnsiStringPointer(ATL.dp* h)
+    internal unsafe static sbyte* GetAnsiStringPointer(ATL.CSimpleStringA* h)
     {
         return (sbyte*)(*(int*)h);
     }
 
-    internal unsafe static sbyte* GetAnsiBuffer(ATL.dp* h)
+    internal unsafe static sbyte* GetAnsiBuffer(ATL.CSimpleStringA* h)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)h - 16);
         if ((byte)((*(int*)((byte*)ptr + 12) > 1) ? 1 : 0) != 0)
         {
-            Module1.akq(h, *(int*)((byte*)ptr + 4));
+            Module1.ForkAnsi(h, *(int*)((byte*)ptr + 4));
         }
         return (sbyte*)(*(int*)h);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool TryLoadAnsiStringResource(ATL.dn* h, void* pv)
+    internal unsafe static bool TryLoadAnsiStringResource(ATL.CStringA* h, void* pv)
     {
         bool result = false;
         if (pv != null && ((long)pv & -65536L) == 0L)
         {
             uint id = (uint)((ushort)pv);
-            HINSTANCE__* hinstance = Module1.adg(id, 0);
+            HINSTANCE__* hinstance = Module1.AtlFindStringResourceInstance(id, 0);
             if (hinstance != null)
             {
-                Module1.aku(h, hinstance, id);
+                Module1.LoadAnsiStringFromInstance(h, hinstance, id);
             }
             result = true;
         }
         return result;
     }
 
-    internal unsafe static sbyte* GetAnsiBuffer(ATL.dp* h, int nMinBufferLength)
+    internal unsafe static sbyte* GetAnsiBuffer(ATL.CSimpleStringA* h, int nMinBufferLength)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)h - 16);
         if ((1 - *(int*)((byte*)ptr + 12) | *(int*)((byte*)ptr + 8) - nMinBufferLength) < 0)
@@ -2813,24 +2813,24 @@ internal partial class Module1
         return (int)(ptr - psz);
     }
 
-    internal unsafe static void AttachAnsiStringData(ATL.dp* h, ATL.CStringData* pData)
+    internal unsafe static void AttachAnsiStringData(ATL.CSimpleStringA* h, ATL.CStringData* pData)
     {
         *(int*)h = (int)((byte*)pData + 16);
     }
 
-    internal unsafe static ATL.CStringData* GetAnsiStringData(ATL.dp* h)
+    internal unsafe static ATL.CStringData* GetAnsiStringData(ATL.CSimpleStringA* h)
     {
         return (ATL.CStringData*)(*(int*)h - 16);
     }
 
-    internal unsafe static int LoadAnsiStringResource(ATL.dn* h, uint nID)
+    internal unsafe static int LoadAnsiStringResource(ATL.CStringA* h, uint nID)
     {
-        HINSTANCE__* hinstance = Module1.adg(nID, 0);
+        HINSTANCE__* hinstance = Module1.AtlFindStringResourceInstance(nID, 0);
         if (hinstance == null)
         {
             return 0;
         }
-        return Module1.aku(h, hinstance, nID);
+        return Module1.LoadAnsiStringFromInstance(h, hinstance, nID);
     }
 
     internal unsafe static void CopyAnsiChars(sbyte* pchDest, uint nDestLen, sbyte* pchSrc, int nChars)
@@ -2840,10 +2840,10 @@ internal partial class Module1
 
     internal static void ThrowAnsiMemoryException()
     {
-        Module1.adt(-2147024882);
+        Module1.AtlThrow(-2147024882);
     }
 
-    internal unsafe static sbyte* PrepareAnsiWrite(ATL.dp* h, int nLength)
+    internal unsafe static sbyte* PrepareAnsiWrite(ATL.CSimpleStringA* h, int nLength)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)h - 16);
         if ((1 - *(int*)((byte*)ptr + 12) | *(int*)((byte*)ptr + 8) - nLength) < 0)
@@ -2853,7 +2853,7 @@ internal partial class Module1
         return (sbyte*)(*(int*)h);
     }
 
-    internal unsafe static void ReallocateAnsiForWrite(ATL.dp* h, int nLength)
+    internal unsafe static void ReallocateAnsiForWrite(ATL.CSimpleStringA* h, int nLength)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)h - 16);
         int dataLength = *(int*)((byte*)ptr + 4);
@@ -2863,7 +2863,7 @@ internal partial class Module1
         }
         if (*(int*)((byte*)ptr + 12) > 1)
         {
-            Module1.akq(h, nLength);
+            Module1.ForkAnsi(h, nLength);
             return;
         }
         int allocLength = *(int*)((byte*)ptr + 8);
@@ -2884,12 +2884,12 @@ internal partial class Module1
         {
             newLength = nLength;
         }
-        Module1.alc(h, newLength);
+        Module1.ReallocateAnsi(h, newLength);
     }
 
     internal unsafe static HINSTANCE__* FindAnsiStringResourceInstance(uint nID)
     {
-        return Module1.adg(nID, 0);
+        return Module1.AtlFindStringResourceInstance(nID, 0);
     }
 
     internal unsafe static void* DeleteServiceManager(CDravarexServiceManagerImpl* h, uint p)
@@ -3374,13 +3374,13 @@ internal partial class Module1
         return 0;
     }
 
-    internal unsafe static ATL.ek* InitTempBuffer(ATL.ek* h)
+    internal unsafe static ATL.CTempBuffer* InitTempBuffer(ATL.CTempBuffer* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static void DestroyTempBuffer(ATL.ek* h)
+    internal unsafe static void DestroyTempBuffer(ATL.CTempBuffer* h)
     {
         // The heap block is freed only if the buffer is not the inline storage at h + 4.
         if (*(int*)h != (int)((byte*)h + 4))
@@ -3389,7 +3389,7 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static ushort* GetTempBuffer(ATL.ek* h)
+    internal unsafe static ushort* GetTempBuffer(ATL.CTempBuffer* h)
     {
         return (ushort*)(*(int*)h);
     }
@@ -3399,7 +3399,7 @@ internal partial class Module1
     /// DestroyTempBuffer frees the buffer only when it is not the inline one. The element count is
     /// doubled to bytes with an overflow check.
     /// </summary>
-    internal unsafe static ushort* AllocateTempBufferElements(ATL.ek* h, uint nElements)
+    internal unsafe static ushort* AllocateTempBufferElements(ATL.CTempBuffer* h, uint nElements)
     {
         uint size = default(uint);
         ulong product = (ulong)nElements * 2UL;
@@ -3409,7 +3409,7 @@ internal partial class Module1
         }
         else
         {
-            Module1.adt(-2147024809);
+            Module1.AtlThrow(-2147024809);
         }
         if (size > 10U)
         {
@@ -3422,7 +3422,7 @@ internal partial class Module1
         return (ushort*)(*(int*)h);
     }
 
-    internal unsafe static ushort* AllocateTempBufferBytes(ATL.ek* h, uint nBytes)
+    internal unsafe static ushort* AllocateTempBufferBytes(ATL.CTempBuffer* h, uint nBytes)
     {
         if (nBytes > 10U)
         {
@@ -3435,17 +3435,17 @@ internal partial class Module1
         return (ushort*)(*(int*)h);
     }
 
-    internal unsafe static void FreeTempBufferHeap(ATL.ek* h)
+    internal unsafe static void FreeTempBufferHeap(ATL.CTempBuffer* h)
     {
         Module1.free(*(void**)h);
     }
 
-    internal unsafe static void AllocateTempBufferHeap(ATL.ek* h, uint nBytes)
+    internal unsafe static void AllocateTempBufferHeap(ATL.CTempBuffer* h, uint nBytes)
     {
         ushort* ptr = (ushort*)Module1.malloc(nBytes);
         if (ptr == null)
         {
-            Module1.adt(-2147024882);
+            Module1.AtlThrow(-2147024882);
         }
         *(int*)h = (int)ptr;
     }
@@ -3474,7 +3474,7 @@ internal partial class Module1
         }
         else
         {
-            Module1.adt(-2147024809);
+            Module1.AtlThrow(-2147024809);
         }
         return result;
     }
@@ -3519,7 +3519,7 @@ internal partial class Module1
         {
             *(short*)h = 10;
             *(int*)((byte*)h + 8) = -2147024882;
-            Module1.adt(-2147024882);
+            Module1.AtlThrow(-2147024882);
         }
         return h;
     }
@@ -3534,7 +3534,7 @@ internal partial class Module1
         {
             *(short*)h = 10;
             *(int*)((byte*)h + 8) = -2147024882;
-            Module1.adt(-2147024882);
+            Module1.AtlThrow(-2147024882);
         }
         return h;
     }
@@ -3599,7 +3599,7 @@ internal partial class Module1
         *(int*)h = (int)value;
         if ((byte)((*(int*)src == 0) ? 1 : 0) == 0 && (byte)((value == null) ? 1 : 0) != 0)
         {
-            Module1.adt(-2147024882);
+            Module1.AtlThrow(-2147024882);
         }
         return h;
     }
@@ -3629,7 +3629,7 @@ internal partial class Module1
         {
             *(short*)h = 10;
             *(int*)((byte*)h + 8) = hr;
-            Module1.adt(hr);
+            Module1.AtlThrow(hr);
         }
         return h;
     }
@@ -3715,13 +3715,13 @@ internal partial class Module1
         return h;
     }
 
-    internal unsafe static ATL.fw* InitBstrSafeArray(ATL.fw* h)
+    internal unsafe static ATL.CComSafeArrayBstr* InitBstrSafeArray(ATL.CComSafeArrayBstr* h)
     {
         *(int*)h = 0;
         return h;
     }
 
-    internal unsafe static void DisposeBstrSafeArray(ATL.fw* h)
+    internal unsafe static void DisposeBstrSafeArray(ATL.CComSafeArrayBstr* h)
     {
         uint array = (uint)(*(int*)h);
         if (array != 0U && Module1.SafeArrayUnlock((tagSAFEARRAY*)array) >= 0 && Module1.SafeArrayDestroy((tagSAFEARRAY*)(*(int*)h)) >= 0)
@@ -3730,7 +3730,7 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static tagSAFEARRAY* DetachBstrSafeArray(ATL.fw* h)
+    internal unsafe static tagSAFEARRAY* DetachBstrSafeArray(ATL.CComSafeArrayBstr* h)
     {
         Module1.SafeArrayUnlock((tagSAFEARRAY*)(*(int*)h));
         tagSAFEARRAY* result = (tagSAFEARRAY*)(*(int*)h);
@@ -3788,12 +3788,12 @@ internal partial class Module1
         return (byte)((*(int*)h == 0) ? 1 : 0) != 0;
     }
 
-    internal unsafe static ushort GetBstrSafeArrayVarType(ATL.fw* h)
+    internal unsafe static ushort GetBstrSafeArrayVarType(ATL.CComSafeArrayBstr* h)
     {
         return 8;
     }
 
-    internal unsafe static int CreateBstrSafeArray(ATL.fw* h, tagSAFEARRAYBOUND* pBound, uint uDims)
+    internal unsafe static int CreateBstrSafeArray(ATL.CComSafeArrayBstr* h, tagSAFEARRAYBOUND* pBound, uint uDims)
     {
         int result;
         if (*(int*)h != 0)
@@ -3822,7 +3822,7 @@ internal partial class Module1
         return result;
     }
 
-    internal unsafe static int DestroyBstrSafeArray(ATL.fw* h)
+    internal unsafe static int DestroyBstrSafeArray(ATL.CComSafeArrayBstr* h)
     {
         int result = 0;
         uint array = (uint)(*(int*)h);
@@ -3841,12 +3841,12 @@ internal partial class Module1
         return result;
     }
 
-    internal unsafe static int LockBstrSafeArray(ATL.fw* h)
+    internal unsafe static int LockBstrSafeArray(ATL.CComSafeArrayBstr* h)
     {
         return Module1.SafeArrayLock((tagSAFEARRAY*)(*(int*)h));
     }
 
-    internal unsafe static int UnlockBstrSafeArray(ATL.fw* h)
+    internal unsafe static int UnlockBstrSafeArray(ATL.CComSafeArrayBstr* h)
     {
         return Module1.SafeArrayUnlock((tagSAFEARRAY*)(*(int*)h));
     }

@@ -401,17 +401,17 @@ namespace ATL
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-	internal struct ak
+	internal struct CStringW
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-	internal struct al
+	internal struct CComSafeArrayByte
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-	internal struct am
+	internal struct CSimpleStringW
 	{
 	}
 
@@ -431,22 +431,22 @@ namespace ATL
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-	internal struct cw
+	internal struct CComPtrIBrowse
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-	internal struct cx
+	internal struct NoAddRefReleaseIBrowse
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-	internal struct cy
+	internal struct CComPtrIConfigure
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-	internal struct cz
+	internal struct NoAddRefReleaseIConfigure
 	{
 	}
 
@@ -461,22 +461,22 @@ namespace ATL
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-	internal struct dn
+	internal struct CStringA
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-	internal struct dp
+	internal struct CSimpleStringA
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 272), NativeCppClass]
-	internal struct ek
+	internal struct CTempBuffer
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
-	internal struct fw
+	internal struct CComSafeArrayBstr
 	{
 	}
 }
