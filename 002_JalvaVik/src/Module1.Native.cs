@@ -99,7 +99,7 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern int ajz(uint* p0);
+    public unsafe static extern int AcquireCryptContext(uint* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -111,19 +111,19 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void amh(UNB_ERROR_INFO* p0);
+    public unsafe static extern void ClearUnbData(UNB_ERROR_INFO* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void amh(UNB_AFFECTED_ITEMS* p0);
+    public unsafe static extern void ClearUnbData(UNB_AFFECTED_ITEMS* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void amh(UNB_BROWSE_DATA* p0);
+    public unsafe static extern void ClearUnbData(UNB_BROWSE_DATA* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void amn(uint p0, UNB_CONFIG_DATA** p1);
+    public unsafe static extern void FreeConfigDataArray(uint p0, UNB_CONFIG_DATA** p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
@@ -182,7 +182,7 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void apo();
+    public static extern void OnModuleExit();
 
     [MethodImpl(MethodImplOptions.Unmanaged, MethodCodeType = MethodCodeType.Native)]
     [SuppressUnmanagedCodeSecurity]

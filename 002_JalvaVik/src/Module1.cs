@@ -2608,7 +2608,7 @@ internal partial class Module1
     internal unsafe static int CreatePublicKeyBlob(CDravarexRSACrypt* h)
     {
         uint* provider = (uint*)((byte*)h + 8);
-        int hr = Module1.ajz(provider);
+        int hr = Module1.AcquireCryptContext(provider);
         if (hr < 0)
         {
             return hr;
@@ -3023,7 +3023,7 @@ internal partial class Module1
                 int offset = 0;
                 do
                 {
-                    Module1.amh((UNB_ERROR_INFO*)(offset + *(int*)ppErrInfo));
+                    Module1.ClearUnbData((UNB_ERROR_INFO*)(offset + *(int*)ppErrInfo));
                     offset += 20;
                     remaining -= 1U;
                 }
@@ -3044,7 +3044,7 @@ internal partial class Module1
                 int offset = 0;
                 do
                 {
-                    Module1.amh((UNB_AFFECTED_ITEMS*)(offset + *(int*)ppAffectedItems));
+                    Module1.ClearUnbData((UNB_AFFECTED_ITEMS*)(offset + *(int*)ppAffectedItems));
                     offset += 28;
                     remaining -= 1U;
                 }
@@ -3065,7 +3065,7 @@ internal partial class Module1
                 int offset = 0;
                 do
                 {
-                    Module1.amh((UNB_BROWSE_DATA*)(offset + *(int*)ppBrowseData));
+                    Module1.ClearUnbData((UNB_BROWSE_DATA*)(offset + *(int*)ppBrowseData));
                     offset += 44;
                     remaining -= 1U;
                 }
@@ -3078,7 +3078,7 @@ internal partial class Module1
 
     internal unsafe static void FreeUnbData(uint dwCount, UNB_CONFIG_DATA** ppConfigData)
     {
-        Module1.amn(dwCount, ppConfigData);
+        Module1.FreeConfigDataArray(dwCount, ppConfigData);
     }
 
     internal unsafe static void FreeUnbData(uint dwCount, UNB_ITEM_DATA** ppItemData)
@@ -3101,7 +3101,7 @@ internal partial class Module1
                 int offset = 0;
                 do
                 {
-                    Module1.amh((UNB_ERROR_INFO*)(offset + *(int*)ppArray));
+                    Module1.ClearUnbData((UNB_ERROR_INFO*)(offset + *(int*)ppArray));
                     offset += 20;
                     remaining -= 1U;
                 }
@@ -3122,7 +3122,7 @@ internal partial class Module1
                 int offset = 0;
                 do
                 {
-                    Module1.amh((UNB_AFFECTED_ITEMS*)(offset + *(int*)ppArray));
+                    Module1.ClearUnbData((UNB_AFFECTED_ITEMS*)(offset + *(int*)ppArray));
                     offset += 28;
                     remaining -= 1U;
                 }
@@ -3143,7 +3143,7 @@ internal partial class Module1
                 int offset = 0;
                 do
                 {
-                    Module1.amh((UNB_BROWSE_DATA*)(offset + *(int*)ppArray));
+                    Module1.ClearUnbData((UNB_BROWSE_DATA*)(offset + *(int*)ppArray));
                     offset += 44;
                     remaining -= 1U;
                 }
@@ -3665,7 +3665,7 @@ internal partial class Module1
 
     internal unsafe static void RegisterModuleExit()
     {
-        Module1._atexit_m((delegate*<void>)(&apo));
+        Module1._atexit_m((delegate*<void>)(&OnModuleExit));
     }
 
     [SpecialName]
