@@ -533,28 +533,19 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsDllMainReasonAttach()
     {
-        return (byte)((Module1.__native_dllmain_reason == 1U) ? 1 : 0) != 0;
+        return Module1.__native_dllmain_reason == 1U;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsDllMainReasonDetach()
     {
-        return (byte)((Module1.__native_dllmain_reason == 0U) ? 1 : 0) != 0;
+        return Module1.__native_dllmain_reason == 0U;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsVcclritReasonSet()
     {
-        int result;
-        if (Module1.__native_vcclrit_reason != uint.MaxValue)
-        {
-            result = 1;
-        }
-        else
-        {
-            result = 0;
-        }
-        return (byte)result != 0;
+        return Module1.__native_vcclrit_reason != uint.MaxValue;
     }
 
     /// <summary>
@@ -1111,23 +1102,23 @@ internal partial class Module1
 
     internal unsafe static uint GetAlarmEditorsNumber(CAlarmOleEditorsImpl* h)
     {
-        return (uint)(*(int*)((byte*)h + 8));
+        return (uint)h->m_nLangId;
     }
 
     internal unsafe static void SetAlarmEditorsNumber(CAlarmOleEditorsImpl* h, uint value)
     {
-        *(int*)((byte*)h + 8) = (int)value;
+        h->m_nLangId = (int)value;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool GetAlarmEditorsFlag(CAlarmOleEditorsImpl* h)
     {
-        return *((byte*)h + 12) != 0;
+        return h->m_bGlobals != 0;
     }
 
     internal unsafe static void SetAlarmEditorsFlag(CAlarmOleEditorsImpl* h, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        *(bool*)((byte*)h + 12) = value;
+        h->m_bGlobals = (byte)(value ? 1 : 0);
     }
 
     internal unsafe static void* DeleteAlarmEditors(CAlarmOleEditorsImpl* h, uint p)
@@ -1205,7 +1196,7 @@ internal partial class Module1
         {
             Module1._com_issue_error(-2147467261);
         }
-        return (byte)((*(int*)h == 0) ? 1 : 0) != 0;
+        return *(int*)h == 0;
     }
 
     internal unsafe static ATL.CComSafeArrayByte* InitByteSafeArray(ATL.CComSafeArrayByte* h)
@@ -1510,7 +1501,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsStringShared(ATL.CStringData* h)
     {
-        return (byte)((*(int*)((byte*)h + 12) > 1) ? 1 : 0) != 0;
+        return *(int*)((byte*)h + 12) > 1;
     }
 
     internal unsafe static ATL.ATLSTRINGRESOURCEIMAGE* FindStringResourceImage(HINSTANCE__* hInstance, uint id, ushort wLanguage)
@@ -1639,7 +1630,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsStringDataLocked(ATL.CStringData* h)
     {
-        return (byte)((*(int*)((byte*)h + 12) < 0) ? 1 : 0) != 0;
+        return *(int*)((byte*)h + 12) < 0;
     }
 
     internal unsafe static void* GetStringDataChars(ATL.CStringData* h)
@@ -1760,7 +1751,7 @@ internal partial class Module1
         {
             Module1._com_issue_error(-2147467261);
         }
-        return (byte)((*(int*)h == 0) ? 1 : 0) != 0;
+        return *(int*)h == 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1770,7 +1761,7 @@ internal partial class Module1
         {
             Module1._com_issue_error(-2147467261);
         }
-        return (byte)((((*(int*)h == 0) ? 1 : 0) == 0) ? 1 : 0) != 0;
+        return *(int*)h != 0;
     }
 
     internal unsafe static IBrowsePtr* InitBrowsePtr(IBrowsePtr* h)
@@ -1956,20 +1947,20 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Runs one queued operation if the object at h is active (the field at offset 60 is nonzero);
-    /// otherwise it returns without signalling. The type at offset 4 is 1..5 and selects the
-    /// handler, and the handler's result is stored at offset 8. An unknown type leaves the result
-    /// untouched but still signals. The completion event at offset 12 is set last, so a waiter
+    /// Runs one queued operation if the object at h is active (m_bConnected is nonzero);
+    /// otherwise it returns without signalling. The type in m_type is 1..5 and selects the
+    /// handler, and the handler's result is stored in m_result. An unknown type leaves the result
+    /// untouched but still signals. The completion event m_hCompleted is set last, so a waiter
     /// reads the result only after it has been written.
     /// </summary>
     internal unsafe static void ExecuteOperation(CBrowseConfigureInterface* h, CBrowseConfigureInterface.COperation* pOperation)
     {
-        if (*(int*)((byte*)h + 60) == 0)
+        if (h->m_bConnected == 0)
         {
             return;
         }
-        int* result = (int*)((byte*)pOperation + 8);
-        switch (*(int*)((byte*)pOperation + 4) - 1)
+        int* result = &pOperation->m_result;
+        switch (pOperation->m_type - 1)
         {
             case 0:
                 *result = Module1.HandleBrowseOperation(h, pOperation);
@@ -1987,7 +1978,7 @@ internal partial class Module1
                 *result = Module1.HandleCustomActionOperation(h, pOperation);
                 break;
         }
-        uint completedEvent = (uint)(*(int*)((byte*)pOperation + 12));
+        uint completedEvent = (uint)pOperation->m_hCompleted;
         if (completedEvent != 0U)
         {
             Module1.SetEvent((void*)completedEvent);
@@ -1997,7 +1988,7 @@ internal partial class Module1
     internal unsafe static ushort* GetBuffer(ATL.CSimpleStringW* h)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)h - 16);
-        if ((byte)((*(int*)((byte*)ptr + 12) > 1) ? 1 : 0) != 0)
+        if (*(int*)((byte*)ptr + 12) > 1)
         {
             Module1.Fork(h, *(int*)((byte*)ptr + 4));
         }
@@ -2023,13 +2014,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsBrowseNotEqual(ATL.CComPtrIBrowse* h, IBrowse* pT)
     {
-        return (byte)((((*(int*)h == (int)pT) ? 1 : 0) == 0) ? 1 : 0) != 0;
+        return *(int*)h != (int)pT;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsBrowseEqual(ATL.CComPtrIBrowse* h, IBrowse* pT)
     {
-        return (byte)((*(int*)h == (int)pT) ? 1 : 0) != 0;
+        return *(int*)h == (int)pT;
     }
 
     internal unsafe static ATL.cu* InitCuPointer(ATL.cu* h)
@@ -2051,7 +2042,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsConfigureEqual(ATL.CComPtrIConfigure* h, IConfigure* pT)
     {
-        return (byte)((*(int*)h == (int)pT) ? 1 : 0) != 0;
+        return *(int*)h == (int)pT;
     }
 
     internal unsafe static ATL.cv* InitCvPointer(ATL.cv* h)
@@ -2090,7 +2081,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsConfigureNotEqual(ATL.CComPtrIConfigure* h, IConfigure* pT)
     {
-        return (byte)((((*(int*)h == (int)pT) ? 1 : 0) == 0) ? 1 : 0) != 0;
+        return *(int*)h != (int)pT;
     }
 
     internal unsafe static ATL.da* InitDaPointer(ATL.da* h)
@@ -2761,7 +2752,7 @@ internal partial class Module1
     internal unsafe static sbyte* GetAnsiBuffer(ATL.CSimpleStringA* h)
     {
         ATL.CStringData* ptr = (ATL.CStringData*)(*(int*)h - 16);
-        if ((byte)((*(int*)((byte*)ptr + 12) > 1) ? 1 : 0) != 0)
+        if (*(int*)((byte*)ptr + 12) > 1)
         {
             Module1.ForkAnsi(h, *(int*)((byte*)ptr + 4));
         }
@@ -2924,7 +2915,7 @@ internal partial class Module1
         {
             Module1._com_issue_error(-2147467261);
         }
-        return (byte)((*(int*)h == 0) ? 1 : 0) != 0;
+        return *(int*)h == 0;
     }
 
     internal unsafe static IClientPtr* InitClientPtr(IClientPtr* h)
@@ -3588,7 +3579,7 @@ internal partial class Module1
     {
         ushort* value;
         uint source = (uint)(*(int*)src);
-        if ((byte)((source == 0U) ? 1 : 0) != 0)
+        if (source == 0U)
         {
             value = null;
         }
@@ -3597,7 +3588,7 @@ internal partial class Module1
             value = Module1.SysAllocStringByteLen(*(sbyte**)src, Module1.SysStringByteLen((ushort*)source));
         }
         *(int*)h = (int)value;
-        if ((byte)((*(int*)src == 0) ? 1 : 0) == 0 && (byte)((value == null) ? 1 : 0) != 0)
+        if (*(int*)src != 0 && value == null)
         {
             Module1.AtlThrow(-2147024882);
         }
@@ -3607,7 +3598,7 @@ internal partial class Module1
     internal unsafe static ushort* CopyBstr(ATL.CComBSTR* h)
     {
         uint source = (uint)(*(int*)h);
-        if ((byte)((source == 0U) ? 1 : 0) != 0)
+        if (source == 0U)
         {
             return null;
         }
@@ -3617,7 +3608,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsBstrEmpty(ATL.CComBSTR* h)
     {
-        return (byte)((*(int*)h == 0) ? 1 : 0) != 0;
+        return *(int*)h == 0;
     }
 
     [SpecialName]
@@ -3697,12 +3688,12 @@ internal partial class Module1
 
     internal unsafe static uint GetBrowserValue(CUnbBrowserImpl* h)
     {
-        return (uint)(*(int*)((byte*)h + 16));
+        return (uint)h->m_lcid;
     }
 
     internal unsafe static void SetBrowserValue(CUnbBrowserImpl* h, uint value)
     {
-        *(int*)((byte*)h + 16) = (int)value;
+        h->m_lcid = (int)value;
     }
 
     internal unsafe static void* DeleteUnbBrowser(CUnbBrowserImpl* h, uint p)
@@ -3760,7 +3751,7 @@ internal partial class Module1
         {
             Module1._com_issue_error(-2147467261);
         }
-        return (byte)((*(int*)h == 0) ? 1 : 0) != 0;
+        return *(int*)h == 0;
     }
 
     internal unsafe static IWrapperPtr* InitWrapperPtr(IWrapperPtr* h)
@@ -3785,7 +3776,7 @@ internal partial class Module1
         {
             Module1._com_issue_error(-2147467261);
         }
-        return (byte)((*(int*)h == 0) ? 1 : 0) != 0;
+        return *(int*)h == 0;
     }
 
     internal unsafe static ushort GetBstrSafeArrayVarType(ATL.CComSafeArrayBstr* h)
