@@ -1394,7 +1394,7 @@ internal partial class Module1
     internal unsafe static void CopyChars(ushort* pchDest, uint nDestLen, ushort* pchSrc, int nChars)
     {
         // Character counts are doubled to byte counts for memcpy_s.
-        Module1.memcpy_s((void*)pchDest, nDestLen << 1, (void*)pchSrc, (uint)(nChars << 1));
+        Module1.memcpy_s(pchDest, nDestLen << 1, pchSrc, (uint)(nChars << 1));
     }
 
     internal unsafe static int StringLength(ushort* psz)
@@ -1444,7 +1444,7 @@ internal partial class Module1
 
     internal unsafe static void CopyCharsOverlapped(ushort* pchDest, uint nDestLen, ushort* pchSrc, int nChars)
     {
-        Module1.memmove_s((void*)pchDest, nDestLen << 1, (void*)pchSrc, (uint)(nChars << 1));
+        Module1.memmove_s(pchDest, nDestLen << 1, pchSrc, (uint)(nChars << 1));
     }
 
     internal unsafe static ushort* PrepareWrite(ATL.CSimpleStringW* h, int nLength)
@@ -1536,7 +1536,7 @@ internal partial class Module1
             }
             nSrcLength = (int)(ptr - pszSrc) + 1;
         }
-        int error = Module1.memcpy_s((void*)pszDest, (uint)(nDestLength << 1), (void*)pszSrc, (uint)(nSrcLength << 1));
+        int error = Module1.memcpy_s(pszDest, (uint)(nDestLength << 1), pszSrc, (uint)(nSrcLength << 1));
         if (error == 0 || error == 80)
         {
             return;
@@ -1568,7 +1568,7 @@ internal partial class Module1
 
     internal unsafe static void CopyCharsChecked(ushort* _S1, uint _N1, ushort* _S2, uint _N)
     {
-        int error = Module1.memcpy_s((void*)_S1, _N1 << 1, (void*)_S2, _N << 1);
+        int error = Module1.memcpy_s(_S1, _N1 << 1, _S2, _N << 1);
         if (error == 0 || error == 80)
         {
             return;
@@ -1604,7 +1604,7 @@ internal partial class Module1
 
     internal unsafe static int wmemcpy_s(ushort* _S1, uint _N1, ushort* _S2, uint _N)
     {
-        return Module1.memcpy_s((void*)_S1, _N1 << 1, (void*)_S2, _N << 1);
+        return Module1.memcpy_s(_S1, _N1 << 1, _S2, _N << 1);
     }
 
     internal unsafe static int GetStringLength(ushort* pszSrc, int nLength)
@@ -1855,7 +1855,7 @@ internal partial class Module1
         int hr = Module1.VariantClear(pDest);
         if (hr >= 0)
         {
-            int error = Module1.memcpy_s((void*)pDest, 16U, (void*)h, 16U);
+            int error = Module1.memcpy_s(pDest, 16U, h, 16U);
             if (error == 12)
             {
                 Module1.AtlThrow(-2147024882);
@@ -2826,7 +2826,7 @@ internal partial class Module1
 
     internal unsafe static void CopyAnsiChars(sbyte* pchDest, uint nDestLen, sbyte* pchSrc, int nChars)
     {
-        Module1.memcpy_s((void*)pchDest, nDestLen, (void*)pchSrc, (uint)nChars);
+        Module1.memcpy_s(pchDest, nDestLen, pchSrc, (uint)nChars);
     }
 
     internal static void ThrowAnsiMemoryException()

@@ -38,7 +38,7 @@ public partial class UnbBrowser : IDisposable
         if (pBrowserImpl != null)
         {
             Module1.CUnbBrowserImpl_Destroy(pBrowserImpl);
-            Module1.delete((void*)pBrowserImpl);
+            Module1.delete(pBrowserImpl);
         }
         m_pBrowserImpl = null;
     }
@@ -49,7 +49,7 @@ public partial class UnbBrowser : IDisposable
         if (pBrowserImpl != null)
         {
             Module1.CUnbBrowserImpl_Destroy(pBrowserImpl);
-            Module1.delete((void*)pBrowserImpl);
+            Module1.delete(pBrowserImpl);
         }
         m_pBrowserImpl = null;
     }
@@ -74,7 +74,7 @@ public partial class UnbBrowser : IDisposable
         if (pBrowserImpl != null)
         {
             Module1.CUnbBrowserImpl_Destroy(pBrowserImpl);
-            Module1.delete((void*)pBrowserImpl);
+            Module1.delete(pBrowserImpl);
         }
         m_pBrowserImpl = null;
     }
@@ -88,7 +88,7 @@ public partial class UnbBrowser : IDisposable
             {
                 // The native teardown runs before the memory is freed.
                 Module1.CUnbBrowserImpl_Destroy(pBrowserImpl);
-                Module1.delete((void*)pBrowserImpl);
+                Module1.delete(pBrowserImpl);
             }
             // Clearing the pointer makes a second Dispose a no-op.
             m_pBrowserImpl = null;
