@@ -102,7 +102,7 @@ namespace JalvaVik
             }
          }
          Module1.FreeBrowseData(count, pItemData);
-         return OperationResult.op_Implicit(&error);
+         return OperationResult.FromErrorInfo(&error);
       }
 
       /// <summary>
@@ -113,7 +113,7 @@ namespace JalvaVik
       {
          for (int i = 0; i < wrappers.Count; i++)
          {
-            errors[wrappers[i].Index] = (returnValue < 0 || pErrors == null) ? new OperationResult(returnValue) : OperationResult.op_Implicit(&pErrors[i]);
+            errors[wrappers[i].Index] = (returnValue < 0 || pErrors == null) ? new OperationResult(returnValue) : OperationResult.FromErrorInfo(&pErrors[i]);
          }
          if (pErrors != null)
          {

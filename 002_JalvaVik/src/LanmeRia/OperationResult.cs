@@ -189,9 +189,9 @@ namespace LanmeRia
 		/// Reads the native struct directly: the result code, then a wide-string pointer that may
 		/// be null.
 		/// </summary>
-		internal static unsafe OperationResult op_Implicit(UNB_ERROR_INFO* errorInfo)
+		internal static unsafe OperationResult FromErrorInfo(UNB_ERROR_INFO* errorInfo)
 		{
-			int hResult = *(int*)errorInfo;
+			int hResult = errorInfo->hrError;
 			ushort* message = errorInfo->wszDescription;
 			// A null pointer means no detail text, so the result is built without details instead
 			// of reading the string.
