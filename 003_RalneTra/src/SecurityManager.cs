@@ -94,11 +94,11 @@ namespace RalneTra
             }
         }
 
-        protected void raise_OnSecurityChange(SecurityChangeEventArgs value0)
+        protected void raise_OnSecurityChange(SecurityChangeEventArgs args)
         {
             SecurityChangeEventHandler handler = m_onSecurityChange;
             if (handler != null)
-                handler(value0);
+                handler(args);
         }
 
         public void FireOnSecurityChange(List<SecurityUpdate> secUpdates)
@@ -157,17 +157,16 @@ namespace RalneTra
 
                 if (securityClient != null)
                 {
-                    CSecurityClient *pClient = securityClient;
-                    SecurityClient_Destroy(pClient);
-                    delete(pClient);
+                    SecurityClient_Destroy(securityClient);
+                    delete(securityClient);
                     m_pSecurityClient = null;
                 }
             }
         }
 
-        protected virtual void Dispose(bool h)
+        protected virtual void Dispose(bool disposing)
         {
-            if (h)
+            if (disposing)
                 DestroySecurityClient();
             else
             {
