@@ -820,9 +820,8 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static int _initatexit_m()
     {
-        bool flag = true;
         int result = 0;
-        if (Module1.EnsureInitialized() == flag)
+        if (Module1.EnsureInitialized())
         {
             IntPtr intPtr = Marshal.AllocHGlobal(128);
             Module1.__onexitbegin_m = (delegate*<void>*)Module1._encode_pointer(intPtr.ToPointer());
@@ -836,8 +835,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static int _initatexit_app_domain()
     {
-        bool flag = true;
-        if (Module1.EnsureInitialized() == flag)
+        if (Module1.EnsureInitialized())
         {
             IntPtr intPtr = Marshal.AllocHGlobal(128);
             // Same layout as the module list: 32 entries with begin equal to end while empty. The
